@@ -1,0 +1,1263 @@
+internal partial class Module1
+{
+    /// <summary>
+    /// Gives the buffer room for _Newcapacity two-byte chars and leaves it empty: begin and last
+    /// both point at the block, and end lies _Newcapacity * 2 bytes on. For example, 10 gives an
+    /// end 20 bytes past begin.
+    /// </summary>
+    internal static unsafe void fki(std.vl* i, uint _Newcapacity)
+    {
+        char* p = dju((std.bt*)i, _Newcapacity);
+        *(int*)i = (int)p;
+        *(int*)((nint)i + 4) = (int)p;
+        *(int*)((nint)i + 8) = (int)((int)_Newcapacity * 2 + (nint)p);
+    }
+
+    internal static unsafe sbyte** fkj(sbyte** _First, sbyte** _Last, sbyte** _Dest, std.vn* _Al)
+    {
+        // The byte distance between the two pointers is copied as is. memmove allows the source
+        // and destination ranges to overlap.
+        int i = (int)((nint)_Last - (nint)_First);
+        memmove((void*)_Dest, (void*)_First, (uint)i);
+        // Returns one past the last copied four-byte slot. For example, 12 bytes copied gives
+        // _Dest + 12.
+        return (sbyte**)((i >> 2) * 4 + (nint)_Dest);
+    }
+
+    internal static unsafe void fkk(sbyte** _First, sbyte** _Last, std.vn* _Al)
+    {
+    }
+
+    internal static unsafe NetworkInfo* fkr(NetworkInfo* i)
+    {
+        *(int*)i = 0;
+        *(int*)((nint)i + 4) = 0;
+        return i;
+    }
+
+    internal static unsafe void fks(NetworkInfo* i)
+    {
+    }
+
+    internal static void fku(std.memory_order _Order)
+    {
+    }
+
+    internal static unsafe void fkv(std.error_category* i)
+    {
+    }
+
+    /// <summary>
+    /// The condition holds the value at offset 0 and the category at offset 4, the same layout fla
+    /// and fll write.
+    /// </summary>
+    internal static unsafe std.error_condition* fky(std.error_category* i, std.error_condition* p, int _Errval)
+    {
+        *(int*)p = _Errval;
+        *(int*)((nint)p + 4) = (int)i;
+        return p;
+    }
+
+    internal static unsafe std.error_code* fla(std.error_code* i, std.errc _Errno)
+    {
+        std.error_category* p = (std.error_category*)gjt();
+        *(int*)i = (int)_Errno;
+        *(int*)((nint)i + 4) = (int)p;
+        return i;
+    }
+
+    internal static unsafe void flc(std._System_error_message* i)
+    {
+        __std_system_error_deallocate_message(*(int*)i);
+    }
+
+    internal static unsafe void flh(std._Generic_error_category* i)
+    {
+    }
+
+    /// <summary>
+    /// When gjw gives 0, the raw _Errval is kept and paired with the gju category. Otherwise the
+    /// value gjw gives replaces it and is paired with the gjt category.
+    /// </summary>
+    internal static unsafe std.error_condition* fll(std._System_error_category* i, std.error_condition* p, int _Errval)
+    {
+        int q = gjw(_Errval);
+        if (q == 0)
+        {
+            std.error_category* r = (std.error_category*)gju();
+            *(int*)p = _Errval;
+            *(int*)((nint)p + 4) = (int)r;
+            return p;
+        }
+
+        std.error_category* t = (std.error_category*)gjt();
+        *(int*)p = q;
+        *(int*)((nint)p + 4) = (int)t;
+        return p;
+    }
+
+    internal static unsafe void fln(std._System_error_category* i)
+    {
+    }
+
+    internal static unsafe void flo(std._Ref_count_base* i)
+    {
+    }
+
+    internal static unsafe void fmt(std.wd* i)
+    {
+        fmz(i);
+    }
+
+    internal static unsafe void fmw(std.we* i)
+    {
+        fnc(i);
+    }
+
+    internal static unsafe void fmy(std.wf* i)
+    {
+        uint p = (uint)(*(int*)((nint)i + 4));
+        if (p != 0u)
+        {
+            flp(p);
+        }
+    }
+
+    internal static unsafe void fnb(void** _Ptr)
+    {
+        if (_Ptr != null)
+        {
+            uint i = (uint)(*(int*)_Ptr);
+            if (i != 0u)
+            {
+                _Close_dir(i);
+            }
+        }
+
+        delete((void*)_Ptr, 4u);
+    }
+
+    internal static unsafe std.wk* fng(std.wj* i, uint _Count)
+    {
+        // 41297762 is the largest count whose 104-byte total fits in 32 bits, so the multiply
+        // below cannot wrap. Larger counts go to dgg instead.
+        if (_Count > 41297762u)
+        {
+            dgg();
+        }
+
+        uint p = _Count * 104u;
+        // Blocks of 4096 bytes or more go through dhz and smaller ones through @new. A count of
+        // zero allocates nothing and yields null.
+        return (std.wk*)((p >= 4096u) ? dhz(p) : ((p != 0) ? @new(p) : null));
+    }
+
+    internal static unsafe std.chrono.wg* fnl(std.chrono.wg* i, std.chrono.wh* _Dur)
+    {
+        *(int*)i = (int)(*(long*)_Dur / (3600L * 1000L * 1000L * 10L));
+        return i;
+    }
+
+    internal static unsafe void fnw(std.wo* i)
+    {
+        uint p = (uint)(*(int*)((nint)i + 4));
+        if (p != 0u)
+        {
+            delete(p, 104u);
+        }
+    }
+
+    internal static unsafe uint fnz(std.wd* i, uint _Newsize)
+    {
+        // Capacity in 24-byte elements is taken from the distance between begin and end.
+        uint p = (uint)((*(int*)((nint)i + 8) - *(int*)i) / 24);
+        uint q = p >> 1;
+        // Grows by half again, up to 178956970, which is the largest 24-byte count that fits in 32
+        // bits. For example, capacity 10 becomes 15, unless _Newsize is larger, in which case
+        // _Newsize wins.
+        if (p > 178956970u - q)
+        {
+            return 178956970u;
+        }
+
+        uint r = q + p;
+        return (r >= _Newsize) ? r : _Newsize;
+    }
+
+    internal static unsafe std.experimental.filesystem.v1.path* foa(std.wi* i, uint _Count)
+    {
+        if (_Count > 178956970u)
+        {
+            dgg();
+        }
+
+        uint p = _Count * 24u;
+        return (std.experimental.filesystem.v1.path*)((p >= 4096u) ? dhz(p) : ((p != 0) ? @new(p) : null));
+    }
+
+    internal static unsafe char* foc(std.bg* i)
+    {
+        char* p = (char*)i;
+        // A capacity below 8 means the wide text sits inline in the object rather than behind the
+        // pointer at offset 0.
+        int q = ((8u <= (uint)(*(int*)((nint)i + 20))) ? 1 : 0);
+        if ((byte)q != 0)
+        {
+            p = (char*)(*(int*)i);
+        }
+
+        // Points at the last char, at index size - 1, so the string must hold at least one char.
+        return (char*)(*(int*)((nint)i + 16) * 2 + (nint)p - 2);
+    }
+
+    internal static unsafe std._Generic_error_category* foe(std._Generic_error_category* _Val)
+    {
+        return _Val;
+    }
+
+    internal static unsafe std._System_error_category* fof(std._System_error_category* _Val)
+    {
+        return _Val;
+    }
+
+    internal static unsafe int* fok(std.cc* _Source)
+    {
+        return (int*)_Source;
+    }
+
+    internal static unsafe int* gmg(std.cc* _Source)
+    {
+        return (int*)_Source;
+    }
+
+    internal static unsafe int fol(uint* _Source)
+    {
+        return *(int*)_Source;
+    }
+
+    internal static unsafe void fou(std.wp* i)
+    {
+    }
+
+    internal static unsafe RemoveLANRAVEXFileHelper* fow(RemoveLANRAVEXFileHelper* i)
+    {
+        *(int*)i = 0;
+        *(int*)((nint)i + 4) = 0;
+        return i;
+    }
+
+    internal static unsafe void fox(RemoveLANRAVEXFileHelper* i)
+    {
+    }
+
+    internal static unsafe void* fpa(std._Ref_count_base* i, type_info* A_0)
+    {
+        return null;
+    }
+
+    internal static unsafe void fpq(std.xd* i)
+    {
+        fre((std.xw*)i, (std.xx*)i);
+    }
+
+    internal static unsafe void fpr(std.xe* i)
+    {
+        frd((std.xr*)i, (std.xt*)i);
+    }
+
+    internal static unsafe void fpt(std.xi* i)
+    {
+        fqk(i);
+    }
+
+    internal static unsafe std.xi* fpu(std.xi* i)
+    {
+        *(int*)i = 0;
+        *(int*)((nint)i + 4) = 0;
+        *(int*)((nint)i + 8) = 0;
+        return i;
+    }
+
+    internal static unsafe std.xe* fpv(std.xe* i)
+    {
+        *(int*)i = 0;
+        *(int*)((nint)i + 4) = 0;
+        *(int*)i = (int)frh((std.xt*)i);
+        return i;
+    }
+
+    internal static unsafe void fpx(std.xm* i)
+    {
+        fre((std.xw*)i, (std.xx*)i);
+    }
+
+    internal static unsafe void fpy(std.xn* i)
+    {
+        fqn(i);
+    }
+
+    internal static unsafe void fpz(std.xp* i)
+    {
+        fqo(i);
+    }
+
+    internal static unsafe void fqa(std.vk* i)
+    {
+        fqp(i);
+    }
+
+    internal static unsafe void fqc(std.vu* i)
+    {
+        uint p = (uint)(*(int*)((nint)i + 4));
+        if (p != 0u)
+        {
+            flp(p);
+        }
+    }
+
+    internal static unsafe void fqe(std.vv* i)
+    {
+        uint p = (uint)(*(int*)((nint)i + 4));
+        if (p != 0u)
+        {
+            flp(p);
+        }
+    }
+
+    internal static unsafe void fqg(std.vw* i)
+    {
+        uint p = (uint)(*(int*)((nint)i + 4));
+        if (p != 0u)
+        {
+            flp(p);
+        }
+    }
+
+    internal static unsafe std.gq* fqh(std.bf* i, std.gq* p)
+    {
+        sbyte* q = (sbyte*)i;
+        // For narrow strings the inline buffer is used while capacity is below 16. fqi and fqq
+        // apply the same test.
+        if (16u <= (uint)(*(int*)((nint)i + 20)))
+        {
+            q = (sbyte*)(*(int*)i);
+        }
+
+        *(int*)p = (int)(*(int*)((nint)i + 16) + (nint)q);
+        return p;
+    }
+
+    internal static unsafe std.gq* fqi(std.bf* i, std.gq* p)
+    {
+        sbyte* q = (sbyte*)i;
+        if (16u <= (uint)(*(int*)((nint)i + 20)))
+        {
+            q = (sbyte*)(*(int*)i);
+        }
+
+        *(int*)p = (int)q;
+        return p;
+    }
+
+    internal static unsafe std.xh* fqj(std.xh* i, std.xq* _Pnode, std.xr* _Plist)
+    {
+        *(int*)i = (int)_Pnode;
+        return i;
+    }
+
+    internal static unsafe std.xl* fql(std.xl* i, std.xv* _Pnode, std.xw* _Plist)
+    {
+        *(int*)i = (int)_Pnode;
+        return i;
+    }
+
+    internal static unsafe std.xy* fqm(std.xy* i, sbyte** _Parg, std._Container_base0* _Pvector)
+    {
+        *(int*)i = (int)_Parg;
+        return i;
+    }
+
+    internal static unsafe void fqq(std.bf* i, uint _New_size)
+    {
+        *(int*)((nint)i + 16) = (int)_New_size;
+        sbyte* p = (sbyte*)i;
+        if (16u <= (uint)(*(int*)((nint)i + 20)))
+        {
+            p = (sbyte*)(*(int*)i);
+        }
+
+        *(sbyte*)((nint)p + (int)_New_size) = 0;
+    }
+
+    internal static unsafe void frg(AnalyticsProperty* _First, AnalyticsProperty* _Last, std.xs* _Al)
+    {
+    }
+
+    internal static unsafe std.xq* frh(std.xt* _Al)
+    {
+        // Builds the tree's head node. Its three links at 0, 4 and 8 all point to itself, and the
+        // bytes at 12 and 13 are set to 1. The byte at 13 is the flag the erase loops in fsu and
+        // fsv stop on.
+        std.xq* i = fry(_Al, 1u);
+        *(int*)i = (int)i;
+        *(int*)((nint)i + 4) = (int)i;
+        *(int*)((nint)i + 8) = (int)i;
+        *(sbyte*)((nint)i + 12) = 1;
+        *(sbyte*)((nint)i + 13) = 1;
+        return i;
+    }
+
+    internal static unsafe void fri(std.ya* i)
+    {
+        uint p = (uint)(*(int*)i);
+        if (p != 0u)
+        {
+            fqn(p);
+        }
+    }
+
+    internal static unsafe void frj(std.yb* i)
+    {
+        fse((std.yc*)i);
+    }
+
+    internal static unsafe uint frv(std.xi* i, uint _Newsize)
+    {
+        // Capacity in 8-byte elements. 536870911 is the largest 8-byte count whose byte total fits
+        // in 32 bits.
+        uint p = (uint)(*(int*)((nint)i + 8) - *(int*)i >> 3);
+        uint q = p >> 1;
+        if (p > 536870911u - q)
+        {
+            return 536870911u;
+        }
+
+        uint r = q + p;
+        return (r >= _Newsize) ? r : _Newsize;
+    }
+
+    internal static unsafe AnalyticsProperty* frw(std.xs* i, uint _Count)
+    {
+        if (_Count > 536870911u)
+        {
+            dgg();
+        }
+
+        uint p = _Count * 8u;
+        return (AnalyticsProperty*)((p >= 4096u) ? dhz(p) : ((p != 0) ? @new(p) : null));
+    }
+
+    internal static unsafe std.xq* fry(std.xt* i, uint _Count)
+    {
+        if (_Count > 178956970u)
+        {
+            dgg();
+        }
+
+        uint p = _Count * 24u;
+        return (std.xq*)((p >= 4096u) ? dhz(p) : ((p != 0) ? @new(p) : null));
+    }
+
+    internal static unsafe std.xm* frz(std.xm* i, std.xu* _Parg)
+    {
+        *(int*)i = 0;
+        *(int*)((nint)i + 4) = 0;
+        *(int*)i = (int)fsx((std.xx*)i);
+        return i;
+    }
+
+    internal static unsafe void fsa(std.yg* i)
+    {
+        fse((std.yc*)i);
+    }
+
+    internal static unsafe void fse(std.yc* i)
+    {
+        uint p = (uint)(*(int*)((nint)i + 4));
+        if (p != 0u)
+        {
+            delete(p, 24u);
+        }
+    }
+
+    internal static unsafe void fsi(std.xn* i, uint _Newcapacity)
+    {
+        uint* p = fsj((std.xo*)i, _Newcapacity);
+        *(int*)i = (int)p;
+        *(int*)((nint)i + 4) = (int)p;
+        *(int*)((nint)i + 8) = (int)((int)_Newcapacity * 4 + (nint)p);
+    }
+
+    internal static unsafe uint* fsj(std.xo* i, uint _Count)
+    {
+        if (_Count > 1073741823u)
+        {
+            dgg();
+        }
+
+        uint p = _Count * 4u;
+        return (uint*)((p >= 4096u) ? dhz(p) : ((p != 0) ? @new(p) : null));
+    }
+
+    internal static unsafe AnalyticsProperty* fsr(AnalyticsProperty* _First, AnalyticsProperty* _Last, AnalyticsProperty* _Dest, std.xs* _Al)
+    {
+        int i = (int)((nint)_Last - (nint)_First);
+        memmove((void*)_Dest, (void*)_First, (uint)i);
+        return (AnalyticsProperty*)((i >> 3) * 8 + (nint)_Dest);
+    }
+
+    internal static unsafe void fsu(std.xr* i, std.xt* _Al, std.xq* _Rootnode)
+    {
+        // Recursion goes into the link at offset 8 while the link at offset 0 is walked in the
+        // loop, so stack depth follows only one direction of the tree. The 24-byte head node is
+        // never freed here.
+        if (*(sbyte*)((nint)_Rootnode + 13) == 0)
+        {
+            do
+            {
+                fsu(i, _Al, (std.xq*)(*(int*)((nint)_Rootnode + 8)));
+                std.xq* p = _Rootnode;
+                _Rootnode = (std.xq*)(*(int*)_Rootnode);
+                delete((void*)p, 24u);
+            }
+            while (*(sbyte*)((nint)_Rootnode + 13) == 0);
+        }
+    }
+
+    internal static unsafe void fsv(std.xw* i, std.xx* _Al, std.xv* _Rootnode)
+    {
+        if (*(sbyte*)((nint)_Rootnode + 13) == 0)
+        {
+            do
+            {
+                fsv(i, _Al, (std.xv*)(*(int*)((nint)_Rootnode + 8)));
+                std.xv* p = _Rootnode;
+                _Rootnode = (std.xv*)(*(int*)_Rootnode);
+                // Same walk as fsu, for 20-byte nodes.
+                delete((void*)p, 20u);
+            }
+            while (*(sbyte*)((nint)_Rootnode + 13) == 0);
+        }
+    }
+
+    internal static unsafe std.xv* fsx(std.xx* _Al)
+    {
+        std.xv* i = fsz(_Al, 1u);
+        *(int*)i = (int)i;
+        *(int*)((nint)i + 4) = (int)i;
+        *(int*)((nint)i + 8) = (int)i;
+        *(sbyte*)((nint)i + 12) = 1;
+        *(sbyte*)((nint)i + 13) = 1;
+        return i;
+    }
+
+    internal static unsafe void fsy(std.yj* i)
+    {
+    }
+
+    internal static unsafe std.xv* fsz(std.xx* i, uint _Count)
+    {
+        if (_Count > 214748364u)
+        {
+            dgg();
+        }
+
+        uint p = _Count * 20u;
+        return (std.xv*)((p >= 4096u) ? dhz(p) : ((p != 0) ? @new(p) : null));
+    }
+
+    internal static unsafe void ftj(COMHelper* i)
+    {
+    }
+
+    internal static unsafe void ftk(std.yk* i)
+    {
+        ftp((std.yl*)i);
+    }
+
+    internal static unsafe void ftl(std.ym* i)
+    {
+        uint p = (uint)(*(int*)i);
+        if (p != 0u)
+        {
+            dhk(p);
+        }
+    }
+
+    internal static unsafe void ftm(std.yn* i)
+    {
+        uint p = (uint)(*(int*)i);
+        if (p != 0u)
+        {
+            djo(p);
+        }
+    }
+
+    internal static unsafe void fto(std.yo* i)
+    {
+        ftp((std.yl*)i);
+    }
+
+    internal static unsafe void ftp(std.yl* i)
+    {
+        uint p = (uint)(*(int*)((nint)i + 4));
+        if (p != 0u)
+        {
+            delete(p, 20u);
+        }
+    }
+
+    internal static unsafe _bstr_t* ftw(_bstr_t* i, sbyte* s)
+    {
+        // The block is laid out as string pointer at 0, a second pointer at 4 cleared to 0, and a
+        // count at 8 starting at 1.
+        _bstr_t.Data_t* p = (_bstr_t.Data_t*)@new(12u);
+        bool q = false;
+        _bstr_t.Data_t* r;
+        try
+        {
+            if (p != null)
+            {
+                *(int*)((nint)p + 4) = 0;
+                *(int*)((nint)p + 8) = 1;
+                *(int*)p = (int)gkb(s);
+                r = p;
+            }
+            else
+            {
+                r = null;
+            }
+
+            q = true;
+        }
+        finally
+        {
+            if (!q)
+            {
+                delete((void*)p);
+            }
+        }
+
+        *(int*)i = (int)r;
+        if (r == null)
+        {
+            // -2147024882 is E_OUTOFMEMORY. It is raised when the 12-byte block could not be
+            // allocated.
+            _com_issue_error(-2147024882);
+        }
+
+        return i;
+    }
+
+    internal static unsafe _bstr_t* ftw(_bstr_t* i, char* s)
+    {
+        _bstr_t.Data_t* p = (_bstr_t.Data_t*)@new(12u);
+        bool q = false;
+        _bstr_t.Data_t* r;
+        try
+        {
+            if (p != null)
+            {
+                *(int*)((nint)p + 4) = 0;
+                *(int*)((nint)p + 8) = 1;
+                char* s2 = SysAllocString(s);
+                *(int*)p = (int)s2;
+                // A null source legitimately yields a null string, so only a null result for a
+                // non-null s counts as failure.
+                if (s2 == null && s != null)
+                {
+                    _com_issue_error(-2147024882);
+                }
+
+                r = p;
+            }
+            else
+            {
+                r = null;
+            }
+
+            q = true;
+        }
+        finally
+        {
+            if (!q)
+            {
+                delete((void*)p);
+            }
+        }
+
+        *(int*)i = (int)r;
+        if (r == null)
+        {
+            _com_issue_error(-2147024882);
+        }
+
+        return i;
+    }
+
+    internal static unsafe void ftx(_bstr_t* i)
+    {
+        // The pointer is cleared after fty so a second call does nothing.
+        uint p = (uint)(*(int*)i);
+        if (p != 0u)
+        {
+            fty(p);
+            *(int*)i = 0;
+        }
+    }
+
+    internal static unsafe void ftz(_bstr_t.Data_t* i)
+    {
+        // Both members are zeroed after release so the same block cannot free them twice.
+        uint p = (uint)(*(int*)i);
+        if (p != 0u)
+        {
+            SysFreeString(p);
+            *(int*)i = 0;
+        }
+
+        uint s = (uint)(*(int*)((nint)i + 4));
+        if (s != 0u)
+        {
+            gem(s);
+            *(int*)((nint)i + 4) = 0;
+        }
+    }
+
+    internal static unsafe uint fud(NetworkInfoHelper* i, uint* ulOutBufLen)
+    {
+        // The size argument is in/out. Callers are expected to pass the current buffer size and
+        // read back the required size when the buffer at offset 36 is too small, then allocate
+        // that size with fue.
+        return GetAdaptersInfo(*(int*)((nint)i + 36), ulOutBufLen);
+    }
+
+    internal static unsafe void fue(NetworkInfoHelper* i, uint ulOutBufLen)
+    {
+        *(int*)((nint)i + 36) = (int)HeapAlloc(GetProcessHeap(), 0u, ulOutBufLen);
+    }
+
+    internal static unsafe int fve(COMHelper* i)
+    {
+        // Flag 0 is COINIT_MULTITHREADED. Every successful call needs a matching CoUninitialize,
+        // which fvj issues.
+        return CoInitializeEx((void*)null, 0u);
+    }
+
+    internal static unsafe void fvf(COMHelper* i)
+    {
+        // COM allows this only once per process, after CoInitializeEx and before any interface is
+        // marshaled. The arguments let COM choose the authentication services, use the default
+        // authentication level, and impersonate.
+        CoInitializeSecurity(null, -1, null, null, 0u, 3u, null, 0u, null);
+    }
+
+    internal static unsafe int fvi(COMHelper* i, IWbemServices** pSvc)
+    {
+        // These are the values usually used for WMI proxies: NTLM authentication, no authorization
+        // service, call-level authentication, impersonation, and no extra capabilities.
+        return CoSetProxyBlanket(*(int*)pSvc, 10u, 0u, null, 3u, 3u, null, 0u);
+    }
+
+    internal static unsafe void fvj(COMHelper* i)
+    {
+        CoUninitialize();
+    }
+
+    internal static unsafe void fvq(std.zc* i)
+    {
+        fvr((std.zd*)i);
+    }
+
+    internal static unsafe void fvr(std.zd* i)
+    {
+        uint p = (uint)(*(int*)((nint)i + 4));
+        if (p != 0u)
+        {
+            delete(p, 12u);
+        }
+    }
+
+    internal static unsafe std.yz* fvt(std.za* i, uint _Count)
+    {
+        if (_Count > 357913941u)
+        {
+            dgg();
+        }
+
+        uint p = _Count * 12u;
+        return (std.yz*)((p >= 4096u) ? dhz(p) : ((p != 0) ? @new(p) : null));
+    }
+
+    internal static unsafe void fvv(std.ep* i)
+    {
+        std.ep* p = (std.ep*)((nint)i + 96);
+        fya(p);
+        gey((std.bn*)p);
+    }
+
+    internal static unsafe void fwe(CGenericNotificationManager.ScopeToaster* i)
+    {
+        efw(efq(), (uint*)i);
+    }
+
+    internal static int fwf(int code)
+    {
+        // The switch is keyed on code + 15. For example, -15 gives 117, -12 gives 145, -8 and -7
+        // give 136, and -1 gives 131. Any other code, including -14, -13 and 0, gives 146.
+        return (code + 15) switch
+        {
+            0 => 117,
+            3 => 145,
+            4 => 144,
+            5 => 137,
+            6 => 136,
+            7 => 136,
+            8 => 135,
+            9 => 135,
+            10 => 135,
+            11 => 134,
+            12 => 133,
+            13 => 132,
+            14 => 131,
+            _ => 146,
+        };
+    }
+
+    internal static unsafe void fwi(WindowsAccessGateway* impl)
+    {
+        if (impl != null)
+        {
+            fxe(impl, 0);
+        }
+    }
+
+    internal static unsafe void fxv(std.zj* i)
+    {
+        fye(i);
+    }
+
+    internal static unsafe void fxw(std.zk* i)
+    {
+        fyf(i);
+    }
+
+    internal static unsafe void fxx(std.yy* i)
+    {
+        fyh(i);
+    }
+
+    internal static unsafe void fxy(std.zg* i, _WINDOWS_ACCESS_GATEWAY_DLL_INFO* p)
+    {
+        std.zg* i2 = (std.zg*)((nint)i + 4);
+        uint q = (uint)(*(int*)i2);
+        // While last differs from end there is spare capacity, so the item is built in place and
+        // last moves one 52-byte element on. Otherwise fys reallocates.
+        if ((int)q != *(int*)((nint)i + 8))
+        {
+            _WINDOWS_ACCESS_GATEWAY_DLL_INFO** r = (_WINDOWS_ACCESS_GATEWAY_DLL_INFO**)i2;
+            fyw(*(int*)r, p);
+            *(int*)r = *(int*)r + 52;
+        }
+        else
+        {
+            fys(i, q, p);
+        }
+    }
+
+    internal static unsafe void fxz(std.zg* i)
+    {
+        fyi(i);
+    }
+
+    internal static unsafe std.zm* fyc(std.zm* i, sbyte* _Parg, std._Container_base0* _Pvector)
+    {
+        *(int*)i = (int)_Parg;
+        return i;
+    }
+
+    internal static unsafe std.zi* fyd(std.zi* i, AccessGatewayPrompt* _Parg, std._Container_base0* _Pvector)
+    {
+        *(int*)i = (int)_Parg;
+        return i;
+    }
+
+    internal static unsafe void fyg(std.yy* i)
+    {
+        // The list's sentinel is a 12-byte node whose two links point at itself. fyh frees the
+        // nodes and then this sentinel.
+        std.yz* p = fvt((std.za*)i, 1u);
+        *(int*)p = (int)p;
+        *(int*)((nint)p + 4) = (int)p;
+        *(int*)i = (int)p;
+    }
+
+    internal static unsafe void fyh(std.yy* i)
+    {
+        fyt((std.za*)i, *(int*)i);
+        delete((void*)(*(int*)i), 12u);
+    }
+
+    internal static unsafe std.bg* fyo(std.bg* i, uint _Off)
+    {
+        // An offset past the current size goes to djz. Otherwise the text is cut to _Off chars and
+        // terminated there.
+        if ((uint)(*(int*)((nint)i + 16)) < _Off)
+        {
+            djz();
+        }
+
+        *(int*)((nint)i + 16) = (int)_Off;
+        char* p = (char*)i;
+        if (8u <= (uint)(*(int*)((nint)i + 20)))
+        {
+            p = (char*)(*(int*)i);
+        }
+
+        *(short*)((int)(_Off * 2u) + (nint)p) = 0;
+        return i;
+    }
+
+    internal static unsafe void fza(std.zo* i)
+    {
+        uint p = (uint)(*(int*)i);
+        if (p != 0u)
+        {
+            fye(p);
+        }
+    }
+
+    internal static unsafe uint fzd(std.zg* i, uint _Newsize)
+    {
+        uint p = (uint)((*(int*)((nint)i + 8) - *(int*)i) / 52);
+        uint q = p >> 1;
+        // 82595524 is the largest count of 52-byte elements that fits in 32 bits. Growth is half
+        // again, capped at that.
+        if (p > 82595524u - q)
+        {
+            return 82595524u;
+        }
+
+        uint r = q + p;
+        return (r >= _Newsize) ? r : _Newsize;
+    }
+
+    internal static unsafe _WINDOWS_ACCESS_GATEWAY_DLL_INFO* fze(std.zn* i, uint _Count)
+    {
+        if (_Count > 82595524u)
+        {
+            dgg();
+        }
+
+        uint p = _Count * 52u;
+        return (_WINDOWS_ACCESS_GATEWAY_DLL_INFO*)((p >= 4096u) ? dhz(p) : ((p != 0) ? @new(p) : null));
+    }
+
+    internal static unsafe void fzg(std.zj* i, uint _Newcapacity)
+    {
+        void* p;
+        sbyte** q = (sbyte**)((nint)i + 4);
+        nint i3 = (nint)i + 8;
+        // Capacity here is in bytes, so no element-size multiply or count limit applies before
+        // allocating.
+        p = ((_Newcapacity >= 4096u) ? dhz(_Newcapacity) : ((_Newcapacity != 0) ? @new(_Newcapacity) : null));
+        *(int*)i = (int)p;
+        *(int*)q = (int)p;
+        *(int*)i3 = (int)((nint)p + (int)_Newcapacity);
+    }
+
+    internal static unsafe void fzn(std.zq* i)
+    {
+        uint p = (uint)(*(int*)i);
+        if (p != 0u)
+        {
+            fyf(p);
+        }
+    }
+
+    internal static unsafe void fzp(std.zk* i, uint _Newcapacity)
+    {
+        void*** p = fzq((std.zl*)i, _Newcapacity);
+        *(int*)i = (int)p;
+        *(int*)((nint)i + 4) = (int)p;
+        *(int*)((nint)i + 8) = (int)((int)_Newcapacity * 4 + (nint)p);
+    }
+
+    internal static unsafe void*** fzq(std.zl* i, uint _Count)
+    {
+        if (_Count > 1073741823u)
+        {
+            dgg();
+        }
+
+        uint p = _Count * 4u;
+        return (void***)((p >= 4096u) ? dhz(p) : ((p != 0) ? @new(p) : null));
+    }
+
+    internal static unsafe void fzt(std.zr* i)
+    {
+    }
+
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static unsafe bool fzu(sbyte** __unnamed000, sbyte* _Val)
+    {
+        int i;
+        sbyte p = *_Val;
+        // Every sbyte lies in -128..127, so this returns true for whatever _Val points at.
+        i = ((p >= -128 && p <= 127) ? 1 : 0);
+        return (byte)i != 0;
+    }
+
+    internal static unsafe void delete(void* A_0, void* A_1, c.__clr_placement_new_t A_2)
+    {
+    }
+
+    internal static unsafe void gbm(std.et* i, VersionRule* p)
+    {
+        uint q = (uint)(*(int*)((nint)i + 4));
+        // The same append rule as fxy, applied to 48-byte VersionRule slots.
+        if ((int)q != *(int*)((nint)i + 8))
+        {
+            gbn(i, p);
+        }
+        else
+        {
+            gbv(i, q, p);
+        }
+    }
+
+    internal static unsafe void gbn(std.et* i, VersionRule* p)
+    {
+        gbx(*(int*)((nint)i + 4), p);
+        *(int*)((nint)i + 4) = *(int*)((nint)i + 4) + 48;
+    }
+
+    internal static unsafe void gbo(std.et* i)
+    {
+        dji(i);
+    }
+
+    internal static unsafe std.et* gbp(std.et* i)
+    {
+        *(int*)i = 0;
+        *(int*)((nint)i + 4) = 0;
+        *(int*)((nint)i + 8) = 0;
+        return i;
+    }
+
+    internal static unsafe void gbq(std.eu* i)
+    {
+        djj(i);
+    }
+
+    internal static unsafe std.eu* gbr(std.eu* i)
+    {
+        *(int*)i = 0;
+        *(int*)((nint)i + 4) = 0;
+        *(int*)((nint)i + 8) = 0;
+        return i;
+    }
+
+    internal static unsafe uint gbz(std.et* i, uint _Newsize)
+    {
+        uint p = (uint)((*(int*)((nint)i + 8) - *(int*)i) / 48);
+        uint q = p >> 1;
+        // 89478485 is the largest count of 48-byte elements that fits in 32 bits.
+        if (p > 89478485u - q)
+        {
+            return 89478485u;
+        }
+
+        uint r = q + p;
+        return (r >= _Newsize) ? r : _Newsize;
+    }
+
+    [System.Security.SecurityCritical]
+    [System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
+    [System.Security.Permissions.SecurityPermissionAttribute(System.Security.Permissions.SecurityAction.Assert, UnmanagedCode = true)]
+    internal static unsafe int gcf(_EXCEPTION_POINTERS* pExPtrs)
+    {
+        EHExceptionRecord* i = (EHExceptionRecord*)(*(int*)pExPtrs);
+        // -529697949 is the code the Visual C++ runtime gives thrown C++ exceptions. Other
+        // exceptions return 0, which lets the search go on.
+        if (*(int*)i != -529697949)
+        {
+            return 0;
+        }
+
+        *(int*)__current_exception() = (int)i;
+        int p = *(int*)((nint)pExPtrs + 4);
+        *(int*)__current_exception_context() = p;
+        terminate();
+        return 0;
+    }
+
+    internal static void gcg(System.Exception innerException, System.Exception nestedException)
+    {
+        throw new b.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
+    }
+
+    internal static void gch(string errorMessage)
+    {
+        throw new b.ModuleLoadException(errorMessage);
+    }
+
+    internal static void gch(string errorMessage, System.Exception innerException)
+    {
+        throw new b.ModuleLoadException(errorMessage, innerException);
+    }
+
+    internal static void gci(System.EventHandler handler)
+    {
+        b.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
+    }
+
+    [System.Security.SecuritySafeCritical]
+    internal static unsafe System.Guid gcj(_GUID* guid)
+    {
+        // A GUID is laid out as a 32-bit value, two 16-bit values, and then eight single bytes at
+        // offsets 8 to 15.
+        System.Guid result = new System.Guid((uint)(*(int*)guid), *(ushort*)((nint)guid + 4), *(ushort*)((nint)guid + 6), *(byte*)((nint)guid + 8), *(byte*)((nint)guid + 9), *(byte*)((nint)guid + 10), *(byte*)((nint)guid + 11), *(byte*)((nint)guid + 12), *(byte*)((nint)guid + 13), *(byte*)((nint)guid + 14), *(byte*)((nint)guid + 15));
+        return result;
+    }
+
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static bool __scrt_is_safe_for_managed_code()
+    {
+        switch (__scrt_native_dllmain_reason)
+        {
+            // Reasons 0 and 1 are process detach and attach. During those calls the loader lock is
+            // held, so managed code must not run.
+            case 0u:
+            case 1u:
+                return false;
+        }
+
+        return true;
+    }
+
+    [System.Security.SecuritySafeCritical]
+    internal static unsafe int gcm(void* cookie)
+    {
+        System.GC.KeepAlive(int.MaxValue);
+        return 0;
+    }
+
+    [System.Security.SecuritySafeCritical]
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static bool gcp()
+    {
+        int num;
+        if ((gcn() && !dep) || (gco() && !dew && (int)__scrt_current_native_startup_state == 0))
+        {
+            num = 1;
+        }
+        else
+        {
+            num = 0;
+        }
+
+        return (byte)num != 0;
+    }
+
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static bool gcq()
+    {
+        return den;
+    }
+
+    internal static void gcs()
+    {
+        der = 0;
+    }
+
+    internal static void gct()
+    {
+        del = 0;
+    }
+
+    internal static void gcu()
+    {
+        deu = false;
+    }
+
+    internal static void gcv()
+    {
+        dev = (b.Progress)0;
+    }
+
+    internal static void gcw()
+    {
+        des = (b.Progress)0;
+    }
+
+    internal static void gcx()
+    {
+        dej = (b.Progress)0;
+    }
+
+    internal static void gcy()
+    {
+        dem = (b.Progress)0;
+    }
+
+    [System.Security.SecuritySafeCritical]
+    internal static unsafe void gda(b.LanguageSupport* i)
+    {
+        gdp((zw*)i, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+        gcr();
+    }
+
+    [System.Diagnostics.DebuggerStepThrough]
+    [System.Security.SecurityCritical]
+    internal static unsafe void gde(b.LanguageSupport* i)
+    {
+        gdp((zw*)i, "The C++ module failed to load during registration for the unload events.\n");
+        gci(new System.EventHandler(gdj));
+    }
+
+    [System.Security.SecurityCritical]
+    internal static void gdg()
+    {
+        _app_exit_callback();
+    }
+
+    [System.Security.SecurityCritical]
+    internal static unsafe int gdh(void* cookie)
+    {
+        _exit_callback();
+        dep = false;
+        // Native runtime shutdown and the reset of the startup state happen only when det shows
+        // this module performed the native start. After that, det is cleared so it cannot run
+        // twice.
+        if (det)
+        {
+            _cexit();
+            __scrt_current_native_startup_state = (__scrt_native_startup_state)0;
+            det = false;
+        }
+
+        dew = false;
+        return 0;
+    }
+
+    [System.Runtime.ConstrainedExecution.PrePrepareMethod]
+    [System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
+    [System.Security.SecurityCritical]
+    internal static void gdj(object A_0, System.EventArgs A_1)
+    {
+        // The exchange on del lets only the first event run this body. Cleanup also requires der
+        // to be nonzero.
+        if (der != 0 && System.Threading.Interlocked.Exchange(ref del, 1) == 0)
+        {
+            // The count is taken before the callbacks run. Only the call that brings deq to zero
+            // goes on to gdi, and it does so after gdg.
+            bool flag = System.Threading.Interlocked.Decrement(ref deq) == 0;
+            gdg();
+            if (flag)
+            {
+                gdi();
+            }
+        }
+    }
+}
