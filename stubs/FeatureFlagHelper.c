@@ -116,7 +116,7 @@ static void value_to_utf16(const unsigned char *in, uint16_t *out, int size)
 {
     int n = 0;
 
-    while (*in && n + 2 < size)
+    while (*in && n + 1 < size)
     {
         uint32_t c = *in++;
         int more = c >= 0xF0 ? 3 : c >= 0xE0 ? 2 : c >= 0xC0 ? 1 : 0;
@@ -126,6 +126,8 @@ static void value_to_utf16(const unsigned char *in, uint16_t *out, int size)
             c = (c << 6) | (*in++ & 0x3F);
         if (c >= 0x10000)
         {
+            if (n + 2 >= size)
+                break;
             out[n++] = (uint16_t)(0xD800 + ((c - 0x10000) >> 10));
             out[n++] = (uint16_t)(0xDC00 + ((c - 0x10000) & 0x3FF));
         }

@@ -1,9 +1,11 @@
 /*
  * Stand-in for the Windows loader (kernel32), built as libkernel32.so so that Mono finds it for
  * [DllImport("kernel32")]. Only what FeatureFlagDotNetHelper calls: LoadLibrary and
- * GetProcAddress, over dlopen and dlsym. Backslashes in a path are read as slashes.
+ * GetProcAddress, over dlopen and dlsym. Backslashes in a path are read as slashes, and a relative
+ * path is resolved against the current folder at the call, as Windows does.
  */
 #include <dlfcn.h>
+#include <limits.h>
 #include <stdlib.h>
 #include <string.h>
 
@@ -11,7 +13,7 @@ void *LoadLibrary(const char *lpFileName)
 {
     char *path;
     char *c;
-    void *module;
+    char full[PATH_MAX];
 
     if (lpFileName == NULL || (path = strdup(lpFileName)) == NULL)
         return NULL;
@@ -20,9 +22,11 @@ void *LoadLibrary(const char *lpFileName)
         if (*c == '\\')
             *c = '/';
     }
-    module = dlopen(path, RTLD_NOW | RTLD_LOCAL);
+    /* dlopen matches a name it has loaded before without looking at the folder again, so it is
+       given the full path. */
+    c = realpath(path, full);
     free(path);
-    return module;
+    return c == NULL ? NULL : dlopen(full, RTLD_NOW | RTLD_LOCAL);
 }
 
 void *GetProcAddress(void *hModule, const char *procName)
