@@ -12,13 +12,13 @@ namespace LaunchProgressNotification
 {
     public static class Tracer
     {
-        private static readonly CdfTrace Cdf;
+        private static readonly CdfTrace.CdfTrace Cdf;
         private static readonly Guid LaunchProgressNotificationGuid;
 
         static Tracer()
         {
             LaunchProgressNotificationGuid = new Guid("2FDCC70D-78E0-46EE-B3DE-A560A110B09C");
-            Cdf = new CdfTrace(LaunchProgressNotificationGuid, "AppReceiver_LaunchProgressNotification");
+            Cdf = new CdfTrace.CdfTrace(LaunchProgressNotificationGuid, "AppReceiver_LaunchProgressNotification");
         }
 
         public static bool Enabled

@@ -27,7 +27,7 @@ namespace LaunchProgressNotification
             // for null or empty paths, so those fall back too.
             IconPath = File.Exists(iconPath) ? iconPath : DEFAULT_ICON_PATH;
             // A new card starts as launching. This flag and ProgressBarValue raise no change
-            // notification, so bindings never see later changes to them.
+            // notification; the views follow the state visibilities that the Set*State methods set.
             IsLaunchInProgress = true;
             SetLaunchingState();
             CopyTransactionIDCommand = new RelayCommand(CopyTransactionID);
