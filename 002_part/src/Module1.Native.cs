@@ -13,6 +13,8 @@ internal partial class Module1
     /// </summary>
     internal const string NativeModule = "Module1.Native.dll";
 
+    // The native start-up code sets some of these; this piece only reads them.
+#pragma warning disable CS0649
     internal static int del;
     internal static int der;
     internal static int deq;
@@ -27,6 +29,7 @@ internal partial class Module1
     internal static b.Progress dev;
     internal static uint __scrt_native_dllmain_reason;
     internal static __scrt_native_startup_state __scrt_current_native_startup_state;
+#pragma warning restore CS0649
 
     [DllImport("kernel32.dll", SetLastError = true), SuppressUnmanagedCodeSecurity]
     internal static unsafe extern void* GetProcessHeap();
