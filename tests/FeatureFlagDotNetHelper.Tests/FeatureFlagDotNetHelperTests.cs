@@ -97,7 +97,7 @@ namespace FeatureFlagDotNetHelper.Tests
             string folder = folders.WithLibrary("On=true\nOff=0\n");
 
             Assert.Equal("True FLAG_FOUND|False FLAG_FOUND|False FLAG_NOTFOUND", Sandbox.InFreshDomain(folder, (helper, dir) =>
-                helper.Init(dir) + "" == "True" ? Feature(helper, "On") + "|" + Feature(helper, "Off") + "|" + Feature(helper, "Missing") : "not bound"));
+                helper.Init(dir) ? Feature(helper, "On") + "|" + Feature(helper, "Off") + "|" + Feature(helper, "Missing") : "not bound"));
         }
 
         [Fact]
