@@ -17,11 +17,18 @@ namespace FeatureFlagDotNetHelper.Tests
             folders.Dispose();
         }
 
-        static string Feature(Helper helper, string key)
+        delegate T KeyQuery<T>(string key, ref Status status);
+
+        /// <summary>The query's answer and the status it reports for each key, as "answer status|...".</summary>
+        static string Answers<T>(KeyQuery<T> query, params string[] keys)
         {
-            var status = Status.FLAG_NOTFOUND;
-            bool enabled = helper.isFeatureEnabled(key, ref status);
-            return enabled + " " + status;
+            var answers = new List<string>();
+            foreach (string key in keys)
+            {
+                var status = (Status)7;
+                answers.Add(query(key, ref status) + " " + status);
+            }
+            return string.Join("|", answers);
         }
 
         /// <summary>Every query that has a default, as a line of text.</summary>
@@ -97,7 +104,7 @@ namespace FeatureFlagDotNetHelper.Tests
             string folder = folders.WithLibrary("On=true\nOff=0\n");
 
             Assert.Equal("True FLAG_FOUND|False FLAG_FOUND|False FLAG_NOTFOUND", Sandbox.InFreshDomain(folder, (helper, dir) =>
-                helper.Init(dir) ? Feature(helper, "On") + "|" + Feature(helper, "Off") + "|" + Feature(helper, "Missing") : "not bound"));
+                helper.Init(dir) ? Answers(helper.isFeatureEnabled, "On", "Off", "Missing") : "not bound"));
         }
 
         [Fact]
@@ -106,13 +113,7 @@ namespace FeatureFlagDotNetHelper.Tests
             string folder = folders.WithLibrary("Greeting=hello world\n");
 
             Assert.Equal("hello world FLAG_FOUND| FLAG_NOTFOUND", Sandbox.InFreshDomain(folder, (helper, dir) =>
-            {
-                helper.Init(dir);
-                var found = Status.FLAG_NOTFOUND;
-                var missing = Status.FLAG_FOUND;
-                return helper.getFeatureFlagStringValue("Greeting", ref found) + " " + found + "|"
-                    + helper.getFeatureFlagStringValue("Missing", ref missing) + " " + missing;
-            }));
+                helper.Init(dir) ? Answers(helper.getFeatureFlagStringValue, "Greeting", "Missing") : "not bound"));
         }
 
         [Fact]
@@ -134,13 +135,7 @@ namespace FeatureFlagDotNetHelper.Tests
             string folder = folders.WithLibrary("Retries=42\n");
 
             Assert.Equal("42 FLAG_FOUND|0 FLAG_NOTFOUND", Sandbox.InFreshDomain(folder, (helper, dir) =>
-            {
-                helper.Init(dir);
-                var found = Status.FLAG_NOTFOUND;
-                var missing = Status.FLAG_FOUND;
-                return helper.getFeatureFlagDwordValue("Retries", ref found) + " " + found + "|"
-                    + helper.getFeatureFlagDwordValue("Missing", ref missing) + " " + missing;
-            }));
+                helper.Init(dir) ? Answers(helper.getFeatureFlagDwordValue, "Retries", "Missing") : "not bound"));
         }
 
         [Fact]
