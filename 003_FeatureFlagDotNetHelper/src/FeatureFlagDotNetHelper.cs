@@ -8,8 +8,8 @@ namespace FeatureFlagDotNetHelper
 {
     public sealed class FeatureFlagDotNetHelper
     {
-        [DllImport("kernel32", SetLastError = true)]
-        public static extern IntPtr LoadLibrary([MarshalAs(UnmanagedType.LPStr)] string lpFileName);
+        [DllImport("kernel32", CharSet = CharSet.Unicode, SetLastError = true)]
+        public static extern IntPtr LoadLibrary([MarshalAs(UnmanagedType.LPWStr)] string lpFileName);
 
         [DllImport("kernel32", CharSet = CharSet.Ansi, ExactSpelling = true, SetLastError = true)]
         public static extern IntPtr GetProcAddress(IntPtr hModule, string procName);
@@ -190,7 +190,7 @@ namespace FeatureFlagDotNetHelper
 
         /// <summary>
         /// Reads the install folder from the local machine key first and the current user key only
-        /// when the machine key is absent.
+        /// when the machine key is absent or has no install folder.
         /// </summary>
         private string GetInstallPath()
         {
@@ -200,10 +200,9 @@ namespace FeatureFlagDotNetHelper
 
                 using (var ICAKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(CWARegistryLocation))
                 {
-                    // If the machine key exists but has no InstallFolder value, GetValue returns
-                    // null and ToString throws. The catch then returns an empty string, and the
-                    // current user key is not tried.
-                    if (null != ICAKey)
+                    // A machine key without an InstallFolder value falls through to the current
+                    // user key.
+                    if (null != ICAKey && null != ICAKey.GetValue(CWALaunchLocation))
                         strInstallPath = ICAKey.GetValue(CWALaunchLocation).ToString();
                     else
                     {
@@ -257,8 +256,8 @@ namespace FeatureFlagDotNetHelper
                         strInstallPath = GetInstallPath();
                         // The registry value is joined with no separator added, so it must already
                         // end in a backslash for this to name the file. An empty install path
-                        // leaves a path relative to the current directory.
-                        strDllPath = strInstallPath + @"Receiver\FeatureFlagHelper.dll";
+                        // names Receiver beside the application's folder, never the current directory.
+                        strDllPath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, strInstallPath + @"Receiver\FeatureFlagHelper.dll");
                         _hFeatureFlagHelper = LoadLibrary(strDllPath);
                     }
                     else
@@ -267,15 +266,15 @@ namespace FeatureFlagDotNetHelper
                         // FeatureFlagHelperDLL supplies the separator.
                         _hFeatureFlagHelper = LoadLibrary(path + FeatureFlagHelperDLL);
                     }
-                    // If the first attempt fails, two relative paths are tried next. Both resolve
-                    // against the process's current directory, so they only help when the caller
-                    // runs from or beside the install folder.
+                    // If the first attempt fails, two paths are tried next. Both resolve against the
+                    // application's folder, not the process's current directory, so they only help
+                    // when the application runs from or beside the install folder.
                     if (_hFeatureFlagHelper == IntPtr.Zero)
                     {
-                        _hFeatureFlagHelper = LoadLibrary(@"..\Receiver\FeatureFlagHelper.dll");
+                        _hFeatureFlagHelper = LoadLibrary(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"..\Receiver\FeatureFlagHelper.dll"));
                         if (_hFeatureFlagHelper == IntPtr.Zero)
                         {
-                            _hFeatureFlagHelper = LoadLibrary(@"Receiver\FeatureFlagHelper.dll");
+                            _hFeatureFlagHelper = LoadLibrary(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Receiver\FeatureFlagHelper.dll"));
                         }
                     }
                     // The module handle is kept for the life of the process; nothing in this class

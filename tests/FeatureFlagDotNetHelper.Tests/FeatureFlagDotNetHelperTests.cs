@@ -76,11 +76,12 @@ namespace FeatureFlagDotNetHelper.Tests
         }
 
         [Fact]
-        public void InitWithNoInstallFolderFallsBackToReceiverBesideTheCurrentFolder()
+        public void InitWithNoInstallFolderFallsBackToReceiverBesideTheApplicationNotTheCurrentFolder()
         {
             string root = folders.Root();
             LibraryFolders.WithLibrary(Path.Combine(root, "Receiver"), "isNewLaunchExpEnabled=true\n");
             string current = Directory.CreateDirectory(Path.Combine(root, "bin")).FullName;
+            string beside = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Receiver");
             string before = Directory.GetCurrentDirectory();
 
             using (new InstallKey(Registry.LocalMachine, null))
@@ -89,11 +90,17 @@ namespace FeatureFlagDotNetHelper.Tests
                 try
                 {
                     Directory.SetCurrentDirectory(current);
+                    Assert.False(Sandbox.InFreshDomain("", (helper, dir) => helper.Init(dir)));
+                    LibraryFolders.WithLibrary(beside, "isNewLaunchExpEnabled=true\n");
                     Assert.True(Sandbox.InFreshDomain("", (helper, dir) => helper.Init(dir) && helper.isNewLaunchExpEnabled()));
                 }
                 finally
                 {
                     Directory.SetCurrentDirectory(before);
+                    if (Directory.Exists(beside))
+                    {
+                        Directory.Delete(beside, true);
+                    }
                 }
             }
         }
