@@ -139,9 +139,9 @@ namespace LaunchProgressNotification
                     ccmSessionID2)
                 );
             SessionSharingEventReceived = true;
-            // Raised on the native caller's thread; SharedSessionHandler is null until a
-            // ProgressNotifier subscribes.
-            CCM.SharedSessionHandler(transactionId);
+            // Raised on the native caller's thread; SharedSessionHandler is null while no
+            // ProgressNotifier has a toast window open.
+            CCM.SharedSessionHandler?.Invoke(transactionId);
             GC.KeepAlive(ccmSessionSharingEventContext);
         }
         /// <summary>
@@ -205,6 +205,7 @@ namespace LaunchProgressNotification
         private IProgressToastsWindow progressToastsWindow;
         private IProgressToastsWindow progressToastsStack;
         private AbortLaunchCallback abortLaunch;
+        private Action<string> sharedSessionHandler;
         public ICommand AbortLaunchCommand { get; private set; }
         public ICommand CloseNotificationCommand { get; private set; }
         public ProgressSummary ProgressSummary { get; private set; } = new ProgressSummary();
@@ -227,10 +228,6 @@ namespace LaunchProgressNotification
 
         public ProgressNotifier(IProgressToastsWindow progressToastsWindow)
         {
-            // Subscribed before LaunchEx so the handler is in place before any session sharing
-            // event can arrive; the handler is static and never removed, so every notifier
-            // instance stays reachable and receives every event.
-            CCM.SharedSessionHandler += NotifyLaunchComplete;
             // A non-zero result is only traced; construction goes on, so toasts still work but
             // NotifyLaunchComplete will never be raised by a session sharing event.
             if (CCM.LaunchEx() != 0)
@@ -259,6 +256,12 @@ namespace LaunchProgressNotification
                 progressToastsStack = progressToastsWindow ?? new ProgressToastsStack(this);
                 progressToastsStack.OnClosingEvent += OnWindowClosing;
                 ProgressSummary.ProgressToastsWindow = progressToastsStack;
+                // Session sharing events arrive on the native thread. While the window is open
+                // they are handed to NotifyLaunchComplete on its dispatcher; closing it unsubscribes,
+                // so the static handler keeps no closed notifier alive.
+                System.Windows.Threading.Dispatcher windowDispatcher = progressToastsStack.WindowDispatcher;
+                sharedSessionHandler = sharedTransactionID => windowDispatcher.Invoke(() => NotifyLaunchComplete(sharedTransactionID));
+                CCM.SharedSessionHandler += sharedSessionHandler;
                 progressToastsStack.Show();
             }
             // Counts launches not yet completed, failed or aborted; the summary and progress bar
@@ -275,6 +278,7 @@ namespace LaunchProgressNotification
         /// </summary>
         private void OnWindowClosing(object sender, EventArgs e)
         {
+            CCM.SharedSessionHandler -= sharedSessionHandler;
             ProgressNotifications.Clear();
             launchesInProgress = 0;
             progressToastsStack.UpdateProgressBar(0);
@@ -316,9 +320,9 @@ namespace LaunchProgressNotification
                 launchesInProgress--;
                 notification.IsLaunchInProgress = false;
             }
-            // Session sharing events come from the native callback, not the UI thread, so the UI
-            // work is marshalled to the window's dispatcher; this throws if no toast window is
-            // open, for example after the last toast was closed.
+            // Session sharing events are handed here on the window's dispatcher (see NotifyLaunch),
+            // so the lookup and the count above stay on the UI thread; a notification is only
+            // found while its toast window is open.
             progressToastsStack.WindowDispatcher.Invoke(() =>
             {
                 progressToastsStack.Restore();
@@ -402,7 +406,11 @@ namespace LaunchProgressNotification
             ProgressInfo launchVM =
                     ProgressNotifications.FirstOrDefault(x => x.TransactionID == transactionID.ToString());
 
-            // launchVM is null if no entry has this ID.
+            // launchVM is null if no entry has this ID, for example once its toast is gone.
+            if (launchVM == null)
+            {
+                return;
+            }
             if (launchVM.IsLaunchInProgress)
             {
                 launchesInProgress--;

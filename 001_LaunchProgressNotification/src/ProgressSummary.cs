@@ -181,12 +181,15 @@ namespace LaunchProgressNotification
             }
 
             // Uses & on bools, which gives the same result as && here. Once nothing is running and
-            // any launch failed, this shows the all-failed text and colour, even if other launches
-            // succeeded.
+            // any launch failed, Close all replaces Cancel all; the all-failed text and colour are
+            // shown only when no launch succeeded.
             if (launchesInProgress == 0 & anyResourceLaunchFailed)
             {
-                ToastSummaryText = ProgressNotificationResource.AllResourcesFailed;
-                ToastSummaryColor = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#AB0000"));
+                if (allResourceLaunchesFailed)
+                {
+                    ToastSummaryText = ProgressNotificationResource.AllResourcesFailed;
+                    ToastSummaryColor = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#AB0000"));
+                }
                 CloseAllButtonVisibility = Visibility.Visible;
                 AbortAllButtonVisibility = Visibility.Collapsed;
             }

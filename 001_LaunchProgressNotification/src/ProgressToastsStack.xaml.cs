@@ -65,14 +65,16 @@ namespace LaunchProgressNotification
 
             
             // Re-anchors the window when the work area changes, for example when the taskbar moves
-            // or the resolution changes.
-            SystemParameters.StaticPropertyChanged += (sender, args) =>
+            // or the resolution changes, until the window is closed.
+            PropertyChangedEventHandler workAreaChanged = (sender, args) =>
             {
                 if (args.PropertyName == "WorkArea")
                 {
                     OnScreenSizeChanged();
                 }
             };
+            SystemParameters.StaticPropertyChanged += workAreaChanged;
+            Closed += (s, e) => SystemParameters.StaticPropertyChanged -= workAreaChanged;
 
             // Reads the screen DPI once at startup through GDI. The int cast drops any fraction.
             using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromHwnd(IntPtr.Zero))
