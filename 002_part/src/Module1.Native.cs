@@ -15,18 +15,18 @@ internal partial class Module1
 
     // The native start-up code sets some of these; this piece only reads them.
 #pragma warning disable CS0649
-    internal static int del;
-    internal static int der;
-    internal static int deq;
-    internal static bool den;
-    internal static bool dep;
-    internal static bool det;
+    internal static int Uninitialized;
+    internal static int Initialized;
+    internal static int AllDomainsCount;
+    internal static bool Entered;
+    internal static bool InitializedPerProcess;
+    internal static bool InitializedNativeFromCCTOR;
     internal static bool deu;
-    internal static bool dew;
-    internal static b.Progress dej;
-    internal static b.Progress dem;
-    internal static b.Progress des;
-    internal static b.Progress dev;
+    internal static bool InitializedNative;
+    internal static CrtImplementationDetails.Progress dej;
+    internal static CrtImplementationDetails.Progress dem;
+    internal static CrtImplementationDetails.Progress des;
+    internal static CrtImplementationDetails.Progress dev;
     internal static uint __scrt_native_dllmain_reason;
     internal static __scrt_native_startup_state __scrt_current_native_startup_state;
 #pragma warning restore CS0649
@@ -192,17 +192,17 @@ internal partial class Module1
 
     [DllImport(NativeModule, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static extern bool gcn();
+    internal static extern bool HasPerProcess();
 
     [DllImport(NativeModule, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static extern bool gco();
+    internal static extern bool HasNative();
 
     [DllImport(NativeModule, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
-    internal static extern void gcr();
+    internal static extern void InitializeDefaultDomain();
 
     [DllImport(NativeModule, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
-    internal static extern void gdi();
+    internal static extern void UninitializeDefaultDomain();
 
     [DllImport(NativeModule, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
     internal static unsafe extern void gdp(zw* A_0, string A_1);
@@ -734,7 +734,7 @@ namespace std.experimental.filesystem.v1
     }
 }
 
-namespace b
+namespace CrtImplementationDetails
 {
     internal class ModuleLoadException : Exception
     {

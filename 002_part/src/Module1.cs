@@ -1075,7 +1075,7 @@ internal partial class Module1
     [System.Security.SecurityCritical]
     [System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
     [System.Security.Permissions.SecurityPermissionAttribute(System.Security.Permissions.SecurityAction.Assert, UnmanagedCode = true)]
-    internal static unsafe int gcf(_EXCEPTION_POINTERS* pExPtrs)
+    internal static unsafe int __FrameUnwindFilter(_EXCEPTION_POINTERS* pExPtrs)
     {
         EHExceptionRecord* i = (EHExceptionRecord*)(*(int*)pExPtrs);
         // -529697949 is the code the Visual C++ runtime gives thrown C++ exceptions. Other
@@ -1092,28 +1092,28 @@ internal partial class Module1
         return 0;
     }
 
-    internal static void gcg(System.Exception innerException, System.Exception nestedException)
+    internal static void ThrowNestedModuleLoadException(System.Exception innerException, System.Exception nestedException)
     {
-        throw new b.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
+        throw new CrtImplementationDetails.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
     }
 
-    internal static void gch(string errorMessage)
+    internal static void ThrowModuleLoadException(string errorMessage)
     {
-        throw new b.ModuleLoadException(errorMessage);
+        throw new CrtImplementationDetails.ModuleLoadException(errorMessage);
     }
 
-    internal static void gch(string errorMessage, System.Exception innerException)
+    internal static void ThrowModuleLoadException(string errorMessage, System.Exception innerException)
     {
-        throw new b.ModuleLoadException(errorMessage, innerException);
+        throw new CrtImplementationDetails.ModuleLoadException(errorMessage, innerException);
     }
 
-    internal static void gci(System.EventHandler handler)
+    internal static void RegisterModuleUninitializer(System.EventHandler handler)
     {
-        b.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
+        CrtImplementationDetails.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe System.Guid gcj(_GUID* guid)
+    internal static unsafe System.Guid FromGUID(_GUID* guid)
     {
         // A GUID is laid out as a 32-bit value, two 16-bit values, and then eight single bytes at
         // offsets 8 to 15.
@@ -1137,7 +1137,7 @@ internal partial class Module1
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe int gcm(void* cookie)
+    internal static unsafe int DoNothing(void* cookie)
     {
         System.GC.KeepAlive(int.MaxValue);
         return 0;
@@ -1145,10 +1145,10 @@ internal partial class Module1
 
     [System.Security.SecuritySafeCritical]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static bool gcp()
+    internal static bool NeedsInitialization()
     {
         int num;
-        if ((gcn() && !dep) || (gco() && !dew && (int)__scrt_current_native_startup_state == 0))
+        if ((HasPerProcess() && !InitializedPerProcess) || (HasNative() && !InitializedNative && (int)__scrt_current_native_startup_state == 0))
         {
             num = 1;
         }
@@ -1161,19 +1161,19 @@ internal partial class Module1
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static bool gcq()
+    internal static bool NeedsUninitialization()
     {
-        return den;
+        return Entered;
     }
 
     internal static void gcs()
     {
-        der = 0;
+        Initialized = 0;
     }
 
     internal static void gct()
     {
-        del = 0;
+        Uninitialized = 0;
     }
 
     internal static void gcu()
@@ -1183,80 +1183,81 @@ internal partial class Module1
 
     internal static void gcv()
     {
-        dev = (b.Progress)0;
+        dev = (CrtImplementationDetails.Progress)0;
     }
 
     internal static void gcw()
     {
-        des = (b.Progress)0;
+        des = (CrtImplementationDetails.Progress)0;
     }
 
     internal static void gcx()
     {
-        dej = (b.Progress)0;
+        dej = (CrtImplementationDetails.Progress)0;
     }
 
     internal static void gcy()
     {
-        dem = (b.Progress)0;
+        dem = (CrtImplementationDetails.Progress)0;
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static unsafe void gda(b.LanguageSupport* i)
+    internal static unsafe void InitializeDefaultAppDomain(CrtImplementationDetails.LanguageSupport* i)
     {
         gdp((zw*)i, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-        gcr();
+        InitializeDefaultDomain();
     }
 
     [System.Diagnostics.DebuggerStepThrough]
     [System.Security.SecurityCritical]
-    internal static unsafe void gde(b.LanguageSupport* i)
+    internal static unsafe void InitializeUninitializer(CrtImplementationDetails.LanguageSupport* i)
     {
         gdp((zw*)i, "The C++ module failed to load during registration for the unload events.\n");
-        gci(new System.EventHandler(gdj));
+        RegisterModuleUninitializer(new System.EventHandler(DomainUnload));
     }
 
     [System.Security.SecurityCritical]
-    internal static void gdg()
+    internal static void UninitializeAppDomain()
     {
         _app_exit_callback();
     }
 
     [System.Security.SecurityCritical]
-    internal static unsafe int gdh(void* cookie)
+    internal static unsafe int _UninitializeDefaultDomain(void* cookie)
     {
         _exit_callback();
-        dep = false;
-        // Native runtime shutdown and the reset of the startup state happen only when det shows
-        // this module performed the native start. After that, det is cleared so it cannot run
-        // twice.
-        if (det)
+        InitializedPerProcess = false;
+        // Native runtime shutdown and the reset of the startup state happen only when
+        // InitializedNativeFromCCTOR shows this module performed the native start. After that,
+        // InitializedNativeFromCCTOR is cleared so it cannot run twice.
+        if (InitializedNativeFromCCTOR)
         {
             _cexit();
             __scrt_current_native_startup_state = (__scrt_native_startup_state)0;
-            det = false;
+            InitializedNativeFromCCTOR = false;
         }
 
-        dew = false;
+        InitializedNative = false;
         return 0;
     }
 
     [System.Runtime.ConstrainedExecution.PrePrepareMethod]
     [System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
     [System.Security.SecurityCritical]
-    internal static void gdj(object A_0, System.EventArgs A_1)
+    internal static void DomainUnload(object A_0, System.EventArgs A_1)
     {
-        // The exchange on del lets only the first event run this body. Cleanup also requires der
-        // to be nonzero.
-        if (der != 0 && System.Threading.Interlocked.Exchange(ref del, 1) == 0)
+        // The exchange on Uninitialized lets only the first event run this body. Cleanup also
+        // requires Initialized to be nonzero.
+        if (Initialized != 0 && System.Threading.Interlocked.Exchange(ref Uninitialized, 1) == 0)
         {
-            // The count is taken before the callbacks run. Only the call that brings deq to zero
-            // goes on to gdi, and it does so after gdg.
-            bool flag = System.Threading.Interlocked.Decrement(ref deq) == 0;
-            gdg();
+            // The count is taken before the callbacks run. Only the call that brings AllDomainsCount
+            // to zero goes on to UninitializeDefaultDomain, and it does so after
+            // UninitializeAppDomain.
+            bool flag = System.Threading.Interlocked.Decrement(ref AllDomainsCount) == 0;
+            UninitializeAppDomain();
             if (flag)
             {
-                gdi();
+                UninitializeDefaultDomain();
             }
         }
     }
