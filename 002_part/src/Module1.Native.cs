@@ -83,7 +83,7 @@ internal partial class Module1
     internal static unsafe extern void* @new(uint A_0);
 
     [DllImport(NativeModule, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
-    internal static unsafe extern void* dhz(uint A_0);
+    internal static unsafe extern void* _Allocate_manually_vector_aligned(uint A_0);
 
     [DllImport(NativeModule, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
     internal static unsafe extern void delete(void* A_0);
@@ -95,13 +95,13 @@ internal partial class Module1
     internal static extern void delete(uint A_0, uint A_1);
 
     [DllImport(NativeModule, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
-    internal static extern void dgg();
+    internal static extern void _Throw_bad_array_new_length();
 
     [DllImport(NativeModule, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
-    internal static extern void djz();
+    internal static extern void _Xran();
 
     [DllImport(NativeModule, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
-    internal static unsafe extern char* dju(std.bt* A_0, uint A_1);
+    internal static unsafe extern char* allocate(std.bt* A_0, uint A_1);
 
     [DllImport(NativeModule, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
     internal static extern void dhk(uint A_0);
@@ -122,7 +122,7 @@ internal partial class Module1
     internal static unsafe extern void efw(CGenericNotificationManager* A_0, uint* A_1);
 
     [DllImport(NativeModule, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
-    internal static extern void flp(uint A_0);
+    internal static extern void _Decref(uint A_0);
 
     [DllImport(NativeModule, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
     internal static unsafe extern void fmz(std.wd* A_0);
@@ -146,13 +146,13 @@ internal partial class Module1
     internal static unsafe extern void fqp(std.vk* A_0);
 
     [DllImport(NativeModule, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
-    internal static unsafe extern void frd(std.xr* A_0, std.xt* A_1);
+    internal static unsafe extern void _Erase_head(std.xr* A_0, std.xt* A_1);
 
     [DllImport(NativeModule, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
-    internal static unsafe extern void fre(std.xw* A_0, std.xx* A_1);
+    internal static unsafe extern void _Erase_head(std.xw* A_0, std.xx* A_1);
 
     [DllImport(NativeModule, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
-    internal static extern void fty(uint A_0);
+    internal static extern void Release(uint A_0);
 
     [DllImport(NativeModule, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
     internal static unsafe extern void fxe(WindowsAccessGateway* A_0, uint A_1);
@@ -176,19 +176,19 @@ internal partial class Module1
     internal static unsafe extern void fyi(std.zg* A_0);
 
     [DllImport(NativeModule, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
-    internal static unsafe extern void fys(std.zg* A_0, uint A_1, _WINDOWS_ACCESS_GATEWAY_DLL_INFO* A_2);
+    internal static unsafe extern void _Emplace_reallocate(std.zg* A_0, uint A_1, _WINDOWS_ACCESS_GATEWAY_DLL_INFO* A_2);
 
     [DllImport(NativeModule, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
-    internal static unsafe extern void fyt(std.za* A_0, int A_1);
+    internal static unsafe extern void _Free_non_head(std.za* A_0, int A_1);
 
     [DllImport(NativeModule, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
-    internal static unsafe extern void fyw(int A_0, _WINDOWS_ACCESS_GATEWAY_DLL_INFO* A_1);
+    internal static unsafe extern void _Construct_in_place(int A_0, _WINDOWS_ACCESS_GATEWAY_DLL_INFO* A_1);
 
     [DllImport(NativeModule, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
-    internal static unsafe extern void gbv(std.et* A_0, uint A_1, VersionRule* A_2);
+    internal static unsafe extern void _Emplace_reallocate(std.et* A_0, uint A_1, VersionRule* A_2);
 
     [DllImport(NativeModule, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
-    internal static unsafe extern void gbx(int A_0, VersionRule* A_1);
+    internal static unsafe extern void _Construct_in_place(int A_0, VersionRule* A_1);
 
     [DllImport(NativeModule, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
@@ -214,16 +214,16 @@ internal partial class Module1
     internal static unsafe extern void gey(std.bn* A_0);
 
     [DllImport(NativeModule, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
-    internal static unsafe extern std._Generic_error_category* gjt();
+    internal static unsafe extern std._Generic_error_category* generic_category();
 
     [DllImport(NativeModule, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
-    internal static unsafe extern std._System_error_category* gju();
+    internal static unsafe extern std._System_error_category* system_category();
 
     [DllImport(NativeModule, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
-    internal static extern int gjw(int A_0);
+    internal static extern int _Winerror_map(int A_0);
 
     [DllImport(NativeModule, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
-    internal static unsafe extern char* gkb(sbyte* A_0);
+    internal static unsafe extern char* ConvertStringToBSTR(sbyte* A_0);
 
     [DllImport(NativeModule, CallingConvention = CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity]
     internal static extern void _com_issue_error(int A_0);

@@ -5,15 +5,15 @@ internal partial class Module1
     /// both point at the block, and end lies _Newcapacity * 2 bytes on. For example, 10 gives an
     /// end 20 bytes past begin.
     /// </summary>
-    internal static unsafe void fki(std.vl* i, uint _Newcapacity)
+    internal static unsafe void _Buy_raw(std.vl* i, uint _Newcapacity)
     {
-        char* p = dju((std.bt*)i, _Newcapacity);
+        char* p = allocate((std.bt*)i, _Newcapacity);
         *(int*)i = (int)p;
         *(int*)((nint)i + 4) = (int)p;
         *(int*)((nint)i + 8) = (int)((int)_Newcapacity * 2 + (nint)p);
     }
 
-    internal static unsafe sbyte** fkj(sbyte** _First, sbyte** _Last, sbyte** _Dest, std.vn* _Al)
+    internal static unsafe sbyte** _Uninitialized_move(sbyte** _First, sbyte** _Last, sbyte** _Dest, std.vn* _Al)
     {
         // The byte distance between the two pointers is copied as is. memmove allows the source
         // and destination ranges to overlap.
@@ -24,18 +24,18 @@ internal partial class Module1
         return (sbyte**)((i >> 2) * 4 + (nint)_Dest);
     }
 
-    internal static unsafe void fkk(sbyte** _First, sbyte** _Last, std.vn* _Al)
+    internal static unsafe void _Destroy_range(sbyte** _First, sbyte** _Last, std.vn* _Al)
     {
     }
 
-    internal static unsafe NetworkInfo* fkr(NetworkInfo* i)
+    internal static unsafe NetworkInfo* Construct(NetworkInfo* i)
     {
         *(int*)i = 0;
         *(int*)((nint)i + 4) = 0;
         return i;
     }
 
-    internal static unsafe void fks(NetworkInfo* i)
+    internal static unsafe void Destruct(NetworkInfo* i)
     {
     }
 
@@ -43,83 +43,84 @@ internal partial class Module1
     {
     }
 
-    internal static unsafe void fkv(std.error_category* i)
+    internal static unsafe void Destruct(std.error_category* i)
     {
     }
 
     /// <summary>
-    /// The condition holds the value at offset 0 and the category at offset 4, the same layout fla
-    /// and fll write.
+    /// The condition holds the value at offset 0 and the category at offset 4, the same layout
+    /// make_error_code and the system category's default_error_condition write.
     /// </summary>
-    internal static unsafe std.error_condition* fky(std.error_category* i, std.error_condition* p, int _Errval)
+    internal static unsafe std.error_condition* default_error_condition(std.error_category* i, std.error_condition* p, int _Errval)
     {
         *(int*)p = _Errval;
         *(int*)((nint)p + 4) = (int)i;
         return p;
     }
 
-    internal static unsafe std.error_code* fla(std.error_code* i, std.errc _Errno)
+    internal static unsafe std.error_code* make_error_code(std.error_code* i, std.errc _Errno)
     {
-        std.error_category* p = (std.error_category*)gjt();
+        std.error_category* p = (std.error_category*)generic_category();
         *(int*)i = (int)_Errno;
         *(int*)((nint)i + 4) = (int)p;
         return i;
     }
 
-    internal static unsafe void flc(std._System_error_message* i)
+    internal static unsafe void Destruct(std._System_error_message* i)
     {
         __std_system_error_deallocate_message(*(int*)i);
     }
 
-    internal static unsafe void flh(std._Generic_error_category* i)
+    internal static unsafe void Destruct(std._Generic_error_category* i)
     {
     }
 
     /// <summary>
-    /// When gjw gives 0, the raw _Errval is kept and paired with the gju category. Otherwise the
-    /// value gjw gives replaces it and is paired with the gjt category.
+    /// When _Winerror_map gives 0, the raw _Errval is kept and paired with the system_category
+    /// category. Otherwise the value _Winerror_map gives replaces it and is paired with the
+    /// generic_category category.
     /// </summary>
-    internal static unsafe std.error_condition* fll(std._System_error_category* i, std.error_condition* p, int _Errval)
+    internal static unsafe std.error_condition* default_error_condition(std._System_error_category* i, std.error_condition* p, int _Errval)
     {
-        int q = gjw(_Errval);
+        int q = _Winerror_map(_Errval);
         if (q == 0)
         {
-            std.error_category* r = (std.error_category*)gju();
+            std.error_category* r = (std.error_category*)system_category();
             *(int*)p = _Errval;
             *(int*)((nint)p + 4) = (int)r;
             return p;
         }
 
-        std.error_category* t = (std.error_category*)gjt();
+        std.error_category* t = (std.error_category*)generic_category();
         *(int*)p = q;
         *(int*)((nint)p + 4) = (int)t;
         return p;
     }
 
-    internal static unsafe void fln(std._System_error_category* i)
+    internal static unsafe void Destruct(std._System_error_category* i)
     {
     }
 
-    internal static unsafe void flo(std._Ref_count_base* i)
+    internal static unsafe void Destruct(std._Ref_count_base* i)
     {
     }
 
-    internal static unsafe void fmt(std.wd* i)
+    internal static unsafe void Destruct(std.wd* i)
     {
         fmz(i);
     }
 
-    internal static unsafe void fmw(std.we* i)
+    internal static unsafe void Destruct(std.we* i)
     {
         fnc(i);
     }
 
-    internal static unsafe void fmy(std.wf* i)
+    internal static unsafe void Destruct(std.wf* i)
     {
         uint p = (uint)(*(int*)((nint)i + 4));
         if (p != 0u)
         {
-            flp(p);
+            _Decref(p);
         }
     }
 
@@ -137,28 +138,28 @@ internal partial class Module1
         delete((void*)_Ptr, 4u);
     }
 
-    internal static unsafe std.wk* fng(std.wj* i, uint _Count)
+    internal static unsafe std.wk* allocate(std.wj* i, uint _Count)
     {
         // 41297762 is the largest count whose 104-byte total fits in 32 bits, so the multiply
-        // below cannot wrap. Larger counts go to dgg instead.
+        // below cannot wrap. Larger counts go to _Throw_bad_array_new_length instead.
         if (_Count > 41297762u)
         {
-            dgg();
+            _Throw_bad_array_new_length();
         }
 
         uint p = _Count * 104u;
-        // Blocks of 4096 bytes or more go through dhz and smaller ones through @new. A count of
-        // zero allocates nothing and yields null.
-        return (std.wk*)((p >= 4096u) ? dhz(p) : ((p != 0) ? @new(p) : null));
+        // Blocks of 4096 bytes or more go through _Allocate_manually_vector_aligned and smaller ones
+        // through @new. A count of zero allocates nothing and yields null.
+        return (std.wk*)((p >= 4096u) ? _Allocate_manually_vector_aligned(p) : ((p != 0) ? @new(p) : null));
     }
 
-    internal static unsafe std.chrono.wg* fnl(std.chrono.wg* i, std.chrono.wh* _Dur)
+    internal static unsafe std.chrono.wg* Construct(std.chrono.wg* i, std.chrono.wh* _Dur)
     {
         *(int*)i = (int)(*(long*)_Dur / (3600L * 1000L * 1000L * 10L));
         return i;
     }
 
-    internal static unsafe void fnw(std.wo* i)
+    internal static unsafe void Destruct(std.wo* i)
     {
         uint p = (uint)(*(int*)((nint)i + 4));
         if (p != 0u)
@@ -167,7 +168,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe uint fnz(std.wd* i, uint _Newsize)
+    internal static unsafe uint _Calculate_growth(std.wd* i, uint _Newsize)
     {
         // Capacity in 24-byte elements is taken from the distance between begin and end.
         uint p = (uint)((*(int*)((nint)i + 8) - *(int*)i) / 24);
@@ -184,18 +185,18 @@ internal partial class Module1
         return (r >= _Newsize) ? r : _Newsize;
     }
 
-    internal static unsafe std.experimental.filesystem.v1.path* foa(std.wi* i, uint _Count)
+    internal static unsafe std.experimental.filesystem.v1.path* allocate(std.wi* i, uint _Count)
     {
         if (_Count > 178956970u)
         {
-            dgg();
+            _Throw_bad_array_new_length();
         }
 
         uint p = _Count * 24u;
-        return (std.experimental.filesystem.v1.path*)((p >= 4096u) ? dhz(p) : ((p != 0) ? @new(p) : null));
+        return (std.experimental.filesystem.v1.path*)((p >= 4096u) ? _Allocate_manually_vector_aligned(p) : ((p != 0) ? @new(p) : null));
     }
 
-    internal static unsafe char* foc(std.bg* i)
+    internal static unsafe char* back(std.bg* i)
     {
         char* p = (char*)i;
         // A capacity below 8 means the wide text sits inline in the object rather than behind the
@@ -239,38 +240,38 @@ internal partial class Module1
     {
     }
 
-    internal static unsafe RemoveLANRAVEXFileHelper* fow(RemoveLANRAVEXFileHelper* i)
+    internal static unsafe RemoveLANRAVEXFileHelper* Construct(RemoveLANRAVEXFileHelper* i)
     {
         *(int*)i = 0;
         *(int*)((nint)i + 4) = 0;
         return i;
     }
 
-    internal static unsafe void fox(RemoveLANRAVEXFileHelper* i)
+    internal static unsafe void Destruct(RemoveLANRAVEXFileHelper* i)
     {
     }
 
-    internal static unsafe void* fpa(std._Ref_count_base* i, type_info* A_0)
+    internal static unsafe void* _Get_deleter(std._Ref_count_base* i, type_info* A_0)
     {
         return null;
     }
 
-    internal static unsafe void fpq(std.xd* i)
+    internal static unsafe void Destruct(std.xd* i)
     {
-        fre((std.xw*)i, (std.xx*)i);
+        _Erase_head((std.xw*)i, (std.xx*)i);
     }
 
-    internal static unsafe void fpr(std.xe* i)
+    internal static unsafe void Destruct(std.xe* i)
     {
-        frd((std.xr*)i, (std.xt*)i);
+        _Erase_head((std.xr*)i, (std.xt*)i);
     }
 
-    internal static unsafe void fpt(std.xi* i)
+    internal static unsafe void Destruct(std.xi* i)
     {
         fqk(i);
     }
 
-    internal static unsafe std.xi* fpu(std.xi* i)
+    internal static unsafe std.xi* Construct(std.xi* i)
     {
         *(int*)i = 0;
         *(int*)((nint)i + 4) = 0;
@@ -278,65 +279,65 @@ internal partial class Module1
         return i;
     }
 
-    internal static unsafe std.xe* fpv(std.xe* i)
+    internal static unsafe std.xe* Construct(std.xe* i)
     {
         *(int*)i = 0;
         *(int*)((nint)i + 4) = 0;
-        *(int*)i = (int)frh((std.xt*)i);
+        *(int*)i = (int)_Buyheadnode((std.xt*)i);
         return i;
     }
 
-    internal static unsafe void fpx(std.xm* i)
+    internal static unsafe void Destruct(std.xm* i)
     {
-        fre((std.xw*)i, (std.xx*)i);
+        _Erase_head((std.xw*)i, (std.xx*)i);
     }
 
-    internal static unsafe void fpy(std.xn* i)
+    internal static unsafe void Destruct(std.xn* i)
     {
         fqn(i);
     }
 
-    internal static unsafe void fpz(std.xp* i)
+    internal static unsafe void Destruct(std.xp* i)
     {
         fqo(i);
     }
 
-    internal static unsafe void fqa(std.vk* i)
+    internal static unsafe void Destruct(std.vk* i)
     {
         fqp(i);
     }
 
-    internal static unsafe void fqc(std.vu* i)
+    internal static unsafe void Destruct(std.vu* i)
     {
         uint p = (uint)(*(int*)((nint)i + 4));
         if (p != 0u)
         {
-            flp(p);
+            _Decref(p);
         }
     }
 
-    internal static unsafe void fqe(std.vv* i)
+    internal static unsafe void Destruct(std.vv* i)
     {
         uint p = (uint)(*(int*)((nint)i + 4));
         if (p != 0u)
         {
-            flp(p);
+            _Decref(p);
         }
     }
 
-    internal static unsafe void fqg(std.vw* i)
+    internal static unsafe void Destruct(std.vw* i)
     {
         uint p = (uint)(*(int*)((nint)i + 4));
         if (p != 0u)
         {
-            flp(p);
+            _Decref(p);
         }
     }
 
-    internal static unsafe std.gq* fqh(std.bf* i, std.gq* p)
+    internal static unsafe std.gq* end(std.bf* i, std.gq* p)
     {
         sbyte* q = (sbyte*)i;
-        // For narrow strings the inline buffer is used while capacity is below 16. fqi and fqq
+        // For narrow strings the inline buffer is used while capacity is below 16. begin and _Eos
         // apply the same test.
         if (16u <= (uint)(*(int*)((nint)i + 20)))
         {
@@ -347,7 +348,7 @@ internal partial class Module1
         return p;
     }
 
-    internal static unsafe std.gq* fqi(std.bf* i, std.gq* p)
+    internal static unsafe std.gq* begin(std.bf* i, std.gq* p)
     {
         sbyte* q = (sbyte*)i;
         if (16u <= (uint)(*(int*)((nint)i + 20)))
@@ -359,25 +360,25 @@ internal partial class Module1
         return p;
     }
 
-    internal static unsafe std.xh* fqj(std.xh* i, std.xq* _Pnode, std.xr* _Plist)
+    internal static unsafe std.xh* Construct(std.xh* i, std.xq* _Pnode, std.xr* _Plist)
     {
         *(int*)i = (int)_Pnode;
         return i;
     }
 
-    internal static unsafe std.xl* fql(std.xl* i, std.xv* _Pnode, std.xw* _Plist)
+    internal static unsafe std.xl* Construct(std.xl* i, std.xv* _Pnode, std.xw* _Plist)
     {
         *(int*)i = (int)_Pnode;
         return i;
     }
 
-    internal static unsafe std.xy* fqm(std.xy* i, sbyte** _Parg, std._Container_base0* _Pvector)
+    internal static unsafe std.xy* Construct(std.xy* i, sbyte** _Parg, std._Container_base0* _Pvector)
     {
         *(int*)i = (int)_Parg;
         return i;
     }
 
-    internal static unsafe void fqq(std.bf* i, uint _New_size)
+    internal static unsafe void _Eos(std.bf* i, uint _New_size)
     {
         *(int*)((nint)i + 16) = (int)_New_size;
         sbyte* p = (sbyte*)i;
@@ -389,16 +390,16 @@ internal partial class Module1
         *(sbyte*)((nint)p + (int)_New_size) = 0;
     }
 
-    internal static unsafe void frg(AnalyticsProperty* _First, AnalyticsProperty* _Last, std.xs* _Al)
+    internal static unsafe void _Destroy_range(AnalyticsProperty* _First, AnalyticsProperty* _Last, std.xs* _Al)
     {
     }
 
-    internal static unsafe std.xq* frh(std.xt* _Al)
+    internal static unsafe std.xq* _Buyheadnode(std.xt* _Al)
     {
         // Builds the tree's head node. Its three links at 0, 4 and 8 all point to itself, and the
-        // bytes at 12 and 13 are set to 1. The byte at 13 is the flag the erase loops in fsu and
-        // fsv stop on.
-        std.xq* i = fry(_Al, 1u);
+        // bytes at 12 and 13 are set to 1. The byte at 13 is the flag the erase loops in both
+        // _Erase_tree overloads stop on.
+        std.xq* i = allocate(_Al, 1u);
         *(int*)i = (int)i;
         *(int*)((nint)i + 4) = (int)i;
         *(int*)((nint)i + 8) = (int)i;
@@ -407,7 +408,7 @@ internal partial class Module1
         return i;
     }
 
-    internal static unsafe void fri(std.ya* i)
+    internal static unsafe void Destruct(std.ya* i)
     {
         uint p = (uint)(*(int*)i);
         if (p != 0u)
@@ -416,12 +417,12 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void frj(std.yb* i)
+    internal static unsafe void Destruct(std.yb* i)
     {
-        fse((std.yc*)i);
+        Destruct((std.yc*)i);
     }
 
-    internal static unsafe uint frv(std.xi* i, uint _Newsize)
+    internal static unsafe uint _Calculate_growth(std.xi* i, uint _Newsize)
     {
         // Capacity in 8-byte elements. 536870911 is the largest 8-byte count whose byte total fits
         // in 32 bits.
@@ -436,42 +437,42 @@ internal partial class Module1
         return (r >= _Newsize) ? r : _Newsize;
     }
 
-    internal static unsafe AnalyticsProperty* frw(std.xs* i, uint _Count)
+    internal static unsafe AnalyticsProperty* allocate(std.xs* i, uint _Count)
     {
         if (_Count > 536870911u)
         {
-            dgg();
+            _Throw_bad_array_new_length();
         }
 
         uint p = _Count * 8u;
-        return (AnalyticsProperty*)((p >= 4096u) ? dhz(p) : ((p != 0) ? @new(p) : null));
+        return (AnalyticsProperty*)((p >= 4096u) ? _Allocate_manually_vector_aligned(p) : ((p != 0) ? @new(p) : null));
     }
 
-    internal static unsafe std.xq* fry(std.xt* i, uint _Count)
+    internal static unsafe std.xq* allocate(std.xt* i, uint _Count)
     {
         if (_Count > 178956970u)
         {
-            dgg();
+            _Throw_bad_array_new_length();
         }
 
         uint p = _Count * 24u;
-        return (std.xq*)((p >= 4096u) ? dhz(p) : ((p != 0) ? @new(p) : null));
+        return (std.xq*)((p >= 4096u) ? _Allocate_manually_vector_aligned(p) : ((p != 0) ? @new(p) : null));
     }
 
-    internal static unsafe std.xm* frz(std.xm* i, std.xu* _Parg)
+    internal static unsafe std.xm* Construct(std.xm* i, std.xu* _Parg)
     {
         *(int*)i = 0;
         *(int*)((nint)i + 4) = 0;
-        *(int*)i = (int)fsx((std.xx*)i);
+        *(int*)i = (int)_Buyheadnode((std.xx*)i);
         return i;
     }
 
-    internal static unsafe void fsa(std.yg* i)
+    internal static unsafe void Destruct(std.yg* i)
     {
-        fse((std.yc*)i);
+        Destruct((std.yc*)i);
     }
 
-    internal static unsafe void fse(std.yc* i)
+    internal static unsafe void Destruct(std.yc* i)
     {
         uint p = (uint)(*(int*)((nint)i + 4));
         if (p != 0u)
@@ -480,33 +481,33 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void fsi(std.xn* i, uint _Newcapacity)
+    internal static unsafe void _Buy_raw(std.xn* i, uint _Newcapacity)
     {
-        uint* p = fsj((std.xo*)i, _Newcapacity);
+        uint* p = allocate((std.xo*)i, _Newcapacity);
         *(int*)i = (int)p;
         *(int*)((nint)i + 4) = (int)p;
         *(int*)((nint)i + 8) = (int)((int)_Newcapacity * 4 + (nint)p);
     }
 
-    internal static unsafe uint* fsj(std.xo* i, uint _Count)
+    internal static unsafe uint* allocate(std.xo* i, uint _Count)
     {
         if (_Count > 1073741823u)
         {
-            dgg();
+            _Throw_bad_array_new_length();
         }
 
         uint p = _Count * 4u;
-        return (uint*)((p >= 4096u) ? dhz(p) : ((p != 0) ? @new(p) : null));
+        return (uint*)((p >= 4096u) ? _Allocate_manually_vector_aligned(p) : ((p != 0) ? @new(p) : null));
     }
 
-    internal static unsafe AnalyticsProperty* fsr(AnalyticsProperty* _First, AnalyticsProperty* _Last, AnalyticsProperty* _Dest, std.xs* _Al)
+    internal static unsafe AnalyticsProperty* _Uninitialized_move(AnalyticsProperty* _First, AnalyticsProperty* _Last, AnalyticsProperty* _Dest, std.xs* _Al)
     {
         int i = (int)((nint)_Last - (nint)_First);
         memmove((void*)_Dest, (void*)_First, (uint)i);
         return (AnalyticsProperty*)((i >> 3) * 8 + (nint)_Dest);
     }
 
-    internal static unsafe void fsu(std.xr* i, std.xt* _Al, std.xq* _Rootnode)
+    internal static unsafe void _Erase_tree(std.xr* i, std.xt* _Al, std.xq* _Rootnode)
     {
         // Recursion goes into the link at offset 8 while the link at offset 0 is walked in the
         // loop, so stack depth follows only one direction of the tree. The 24-byte head node is
@@ -515,7 +516,7 @@ internal partial class Module1
         {
             do
             {
-                fsu(i, _Al, (std.xq*)(*(int*)((nint)_Rootnode + 8)));
+                _Erase_tree(i, _Al, (std.xq*)(*(int*)((nint)_Rootnode + 8)));
                 std.xq* p = _Rootnode;
                 _Rootnode = (std.xq*)(*(int*)_Rootnode);
                 delete((void*)p, 24u);
@@ -524,25 +525,25 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void fsv(std.xw* i, std.xx* _Al, std.xv* _Rootnode)
+    internal static unsafe void _Erase_tree(std.xw* i, std.xx* _Al, std.xv* _Rootnode)
     {
         if (*(sbyte*)((nint)_Rootnode + 13) == 0)
         {
             do
             {
-                fsv(i, _Al, (std.xv*)(*(int*)((nint)_Rootnode + 8)));
+                _Erase_tree(i, _Al, (std.xv*)(*(int*)((nint)_Rootnode + 8)));
                 std.xv* p = _Rootnode;
                 _Rootnode = (std.xv*)(*(int*)_Rootnode);
-                // Same walk as fsu, for 20-byte nodes.
+                // Same walk as the _Erase_tree above, for 20-byte nodes.
                 delete((void*)p, 20u);
             }
             while (*(sbyte*)((nint)_Rootnode + 13) == 0);
         }
     }
 
-    internal static unsafe std.xv* fsx(std.xx* _Al)
+    internal static unsafe std.xv* _Buyheadnode(std.xx* _Al)
     {
-        std.xv* i = fsz(_Al, 1u);
+        std.xv* i = allocate(_Al, 1u);
         *(int*)i = (int)i;
         *(int*)((nint)i + 4) = (int)i;
         *(int*)((nint)i + 8) = (int)i;
@@ -555,27 +556,27 @@ internal partial class Module1
     {
     }
 
-    internal static unsafe std.xv* fsz(std.xx* i, uint _Count)
+    internal static unsafe std.xv* allocate(std.xx* i, uint _Count)
     {
         if (_Count > 214748364u)
         {
-            dgg();
+            _Throw_bad_array_new_length();
         }
 
         uint p = _Count * 20u;
-        return (std.xv*)((p >= 4096u) ? dhz(p) : ((p != 0) ? @new(p) : null));
+        return (std.xv*)((p >= 4096u) ? _Allocate_manually_vector_aligned(p) : ((p != 0) ? @new(p) : null));
     }
 
-    internal static unsafe void ftj(COMHelper* i)
+    internal static unsafe void Destruct(COMHelper* i)
     {
     }
 
-    internal static unsafe void ftk(std.yk* i)
+    internal static unsafe void Destruct(std.yk* i)
     {
-        ftp((std.yl*)i);
+        Destruct((std.yl*)i);
     }
 
-    internal static unsafe void ftl(std.ym* i)
+    internal static unsafe void Destruct(std.ym* i)
     {
         uint p = (uint)(*(int*)i);
         if (p != 0u)
@@ -584,7 +585,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void ftm(std.yn* i)
+    internal static unsafe void Destruct(std.yn* i)
     {
         uint p = (uint)(*(int*)i);
         if (p != 0u)
@@ -593,12 +594,12 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void fto(std.yo* i)
+    internal static unsafe void Destruct(std.yo* i)
     {
-        ftp((std.yl*)i);
+        Destruct((std.yl*)i);
     }
 
-    internal static unsafe void ftp(std.yl* i)
+    internal static unsafe void Destruct(std.yl* i)
     {
         uint p = (uint)(*(int*)((nint)i + 4));
         if (p != 0u)
@@ -607,7 +608,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe _bstr_t* ftw(_bstr_t* i, sbyte* s)
+    internal static unsafe _bstr_t* Construct(_bstr_t* i, sbyte* s)
     {
         // The block is laid out as string pointer at 0, a second pointer at 4 cleared to 0, and a
         // count at 8 starting at 1.
@@ -620,7 +621,7 @@ internal partial class Module1
             {
                 *(int*)((nint)p + 4) = 0;
                 *(int*)((nint)p + 8) = 1;
-                *(int*)p = (int)gkb(s);
+                *(int*)p = (int)ConvertStringToBSTR(s);
                 r = p;
             }
             else
@@ -649,7 +650,7 @@ internal partial class Module1
         return i;
     }
 
-    internal static unsafe _bstr_t* ftw(_bstr_t* i, char* s)
+    internal static unsafe _bstr_t* Construct(_bstr_t* i, char* s)
     {
         _bstr_t.Data_t* p = (_bstr_t.Data_t*)@new(12u);
         bool q = false;
@@ -695,18 +696,18 @@ internal partial class Module1
         return i;
     }
 
-    internal static unsafe void ftx(_bstr_t* i)
+    internal static unsafe void _Free(_bstr_t* i)
     {
-        // The pointer is cleared after fty so a second call does nothing.
+        // The pointer is cleared after Release so a second call does nothing.
         uint p = (uint)(*(int*)i);
         if (p != 0u)
         {
-            fty(p);
+            Release(p);
             *(int*)i = 0;
         }
     }
 
-    internal static unsafe void ftz(_bstr_t.Data_t* i)
+    internal static unsafe void _Free(_bstr_t.Data_t* i)
     {
         // Both members are zeroed after release so the same block cannot free them twice.
         uint p = (uint)(*(int*)i);
@@ -724,27 +725,27 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe uint fud(NetworkInfoHelper* i, uint* ulOutBufLen)
+    internal static unsafe uint GetAdaptersInfo(NetworkInfoHelper* i, uint* ulOutBufLen)
     {
         // The size argument is in/out. Callers are expected to pass the current buffer size and
         // read back the required size when the buffer at offset 36 is too small, then allocate
-        // that size with fue.
+        // that size with AllocateAdaptersInfoBuffer.
         return GetAdaptersInfo(*(int*)((nint)i + 36), ulOutBufLen);
     }
 
-    internal static unsafe void fue(NetworkInfoHelper* i, uint ulOutBufLen)
+    internal static unsafe void AllocateAdaptersInfoBuffer(NetworkInfoHelper* i, uint ulOutBufLen)
     {
         *(int*)((nint)i + 36) = (int)HeapAlloc(GetProcessHeap(), 0u, ulOutBufLen);
     }
 
-    internal static unsafe int fve(COMHelper* i)
+    internal static unsafe int InitializeCOM(COMHelper* i)
     {
         // Flag 0 is COINIT_MULTITHREADED. Every successful call needs a matching CoUninitialize,
-        // which fvj issues.
+        // which UninitializeCOM issues.
         return CoInitializeEx((void*)null, 0u);
     }
 
-    internal static unsafe void fvf(COMHelper* i)
+    internal static unsafe void InitializeCOMSecurity(COMHelper* i)
     {
         // COM allows this only once per process, after CoInitializeEx and before any interface is
         // marshaled. The arguments let COM choose the authentication services, use the default
@@ -752,24 +753,24 @@ internal partial class Module1
         CoInitializeSecurity(null, -1, null, null, 0u, 3u, null, 0u, null);
     }
 
-    internal static unsafe int fvi(COMHelper* i, IWbemServices** pSvc)
+    internal static unsafe int SetProxyBlanket(COMHelper* i, IWbemServices** pSvc)
     {
         // These are the values usually used for WMI proxies: NTLM authentication, no authorization
         // service, call-level authentication, impersonation, and no extra capabilities.
         return CoSetProxyBlanket(*(int*)pSvc, 10u, 0u, null, 3u, 3u, null, 0u);
     }
 
-    internal static unsafe void fvj(COMHelper* i)
+    internal static unsafe void UninitializeCOM(COMHelper* i)
     {
         CoUninitialize();
     }
 
-    internal static unsafe void fvq(std.zc* i)
+    internal static unsafe void Destruct(std.zc* i)
     {
-        fvr((std.zd*)i);
+        Destruct((std.zd*)i);
     }
 
-    internal static unsafe void fvr(std.zd* i)
+    internal static unsafe void Destruct(std.zd* i)
     {
         uint p = (uint)(*(int*)((nint)i + 4));
         if (p != 0u)
@@ -778,25 +779,25 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe std.yz* fvt(std.za* i, uint _Count)
+    internal static unsafe std.yz* allocate(std.za* i, uint _Count)
     {
         if (_Count > 357913941u)
         {
-            dgg();
+            _Throw_bad_array_new_length();
         }
 
         uint p = _Count * 12u;
-        return (std.yz*)((p >= 4096u) ? dhz(p) : ((p != 0) ? @new(p) : null));
+        return (std.yz*)((p >= 4096u) ? _Allocate_manually_vector_aligned(p) : ((p != 0) ? @new(p) : null));
     }
 
-    internal static unsafe void fvv(std.ep* i)
+    internal static unsafe void Destruct(std.ep* i)
     {
         std.ep* p = (std.ep*)((nint)i + 96);
         fya(p);
         gey((std.bn*)p);
     }
 
-    internal static unsafe void fwe(CGenericNotificationManager.ScopeToaster* i)
+    internal static unsafe void Destruct(CGenericNotificationManager.ScopeToaster* i)
     {
         efw(efq(), (uint*)i);
     }
@@ -832,79 +833,79 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void fxv(std.zj* i)
+    internal static unsafe void Destruct(std.zj* i)
     {
         fye(i);
     }
 
-    internal static unsafe void fxw(std.zk* i)
+    internal static unsafe void Destruct(std.zk* i)
     {
         fyf(i);
     }
 
-    internal static unsafe void fxx(std.yy* i)
+    internal static unsafe void Destruct(std.yy* i)
     {
-        fyh(i);
+        _Tidy(i);
     }
 
-    internal static unsafe void fxy(std.zg* i, _WINDOWS_ACCESS_GATEWAY_DLL_INFO* p)
+    internal static unsafe void push_back(std.zg* i, _WINDOWS_ACCESS_GATEWAY_DLL_INFO* p)
     {
         std.zg* i2 = (std.zg*)((nint)i + 4);
         uint q = (uint)(*(int*)i2);
         // While last differs from end there is spare capacity, so the item is built in place and
-        // last moves one 52-byte element on. Otherwise fys reallocates.
+        // last moves one 52-byte element on. Otherwise _Emplace_reallocate reallocates.
         if ((int)q != *(int*)((nint)i + 8))
         {
             _WINDOWS_ACCESS_GATEWAY_DLL_INFO** r = (_WINDOWS_ACCESS_GATEWAY_DLL_INFO**)i2;
-            fyw(*(int*)r, p);
+            _Construct_in_place(*(int*)r, p);
             *(int*)r = *(int*)r + 52;
         }
         else
         {
-            fys(i, q, p);
+            _Emplace_reallocate(i, q, p);
         }
     }
 
-    internal static unsafe void fxz(std.zg* i)
+    internal static unsafe void Destruct(std.zg* i)
     {
         fyi(i);
     }
 
-    internal static unsafe std.zm* fyc(std.zm* i, sbyte* _Parg, std._Container_base0* _Pvector)
+    internal static unsafe std.zm* Construct(std.zm* i, sbyte* _Parg, std._Container_base0* _Pvector)
     {
         *(int*)i = (int)_Parg;
         return i;
     }
 
-    internal static unsafe std.zi* fyd(std.zi* i, AccessGatewayPrompt* _Parg, std._Container_base0* _Pvector)
+    internal static unsafe std.zi* Construct(std.zi* i, AccessGatewayPrompt* _Parg, std._Container_base0* _Pvector)
     {
         *(int*)i = (int)_Parg;
         return i;
     }
 
-    internal static unsafe void fyg(std.yy* i)
+    internal static unsafe void _Alloc_sentinel_and_proxy(std.yy* i)
     {
-        // The list's sentinel is a 12-byte node whose two links point at itself. fyh frees the
+        // The list's sentinel is a 12-byte node whose two links point at itself. _Tidy frees the
         // nodes and then this sentinel.
-        std.yz* p = fvt((std.za*)i, 1u);
+        std.yz* p = allocate((std.za*)i, 1u);
         *(int*)p = (int)p;
         *(int*)((nint)p + 4) = (int)p;
         *(int*)i = (int)p;
     }
 
-    internal static unsafe void fyh(std.yy* i)
+    internal static unsafe void _Tidy(std.yy* i)
     {
-        fyt((std.za*)i, *(int*)i);
+        _Free_non_head((std.za*)i, *(int*)i);
         delete((void*)(*(int*)i), 12u);
     }
 
-    internal static unsafe std.bg* fyo(std.bg* i, uint _Off)
+    internal static unsafe std.bg* erase(std.bg* i, uint _Off)
     {
-        // An offset past the current size goes to djz. Otherwise the text is cut to _Off chars and
+        // An offset past the current size goes to _Xran. Otherwise the text is cut to _Off chars and
         // terminated there.
         if ((uint)(*(int*)((nint)i + 16)) < _Off)
         {
-            djz();
+            _Xran();
         }
 
         *(int*)((nint)i + 16) = (int)_Off;
@@ -918,7 +919,7 @@ internal partial class Module1
         return i;
     }
 
-    internal static unsafe void fza(std.zo* i)
+    internal static unsafe void Destruct(std.zo* i)
     {
         uint p = (uint)(*(int*)i);
         if (p != 0u)
@@ -927,7 +928,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe uint fzd(std.zg* i, uint _Newsize)
+    internal static unsafe uint _Calculate_growth(std.zg* i, uint _Newsize)
     {
         uint p = (uint)((*(int*)((nint)i + 8) - *(int*)i) / 52);
         uint q = p >> 1;
@@ -942,31 +943,31 @@ internal partial class Module1
         return (r >= _Newsize) ? r : _Newsize;
     }
 
-    internal static unsafe _WINDOWS_ACCESS_GATEWAY_DLL_INFO* fze(std.zn* i, uint _Count)
+    internal static unsafe _WINDOWS_ACCESS_GATEWAY_DLL_INFO* allocate(std.zn* i, uint _Count)
     {
         if (_Count > 82595524u)
         {
-            dgg();
+            _Throw_bad_array_new_length();
         }
 
         uint p = _Count * 52u;
-        return (_WINDOWS_ACCESS_GATEWAY_DLL_INFO*)((p >= 4096u) ? dhz(p) : ((p != 0) ? @new(p) : null));
+        return (_WINDOWS_ACCESS_GATEWAY_DLL_INFO*)((p >= 4096u) ? _Allocate_manually_vector_aligned(p) : ((p != 0) ? @new(p) : null));
     }
 
-    internal static unsafe void fzg(std.zj* i, uint _Newcapacity)
+    internal static unsafe void _Buy_raw(std.zj* i, uint _Newcapacity)
     {
         void* p;
         sbyte** q = (sbyte**)((nint)i + 4);
         nint i3 = (nint)i + 8;
         // Capacity here is in bytes, so no element-size multiply or count limit applies before
         // allocating.
-        p = ((_Newcapacity >= 4096u) ? dhz(_Newcapacity) : ((_Newcapacity != 0) ? @new(_Newcapacity) : null));
+        p = ((_Newcapacity >= 4096u) ? _Allocate_manually_vector_aligned(_Newcapacity) : ((_Newcapacity != 0) ? @new(_Newcapacity) : null));
         *(int*)i = (int)p;
         *(int*)q = (int)p;
         *(int*)i3 = (int)((nint)p + (int)_Newcapacity);
     }
 
-    internal static unsafe void fzn(std.zq* i)
+    internal static unsafe void Destruct(std.zq* i)
     {
         uint p = (uint)(*(int*)i);
         if (p != 0u)
@@ -975,23 +976,23 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void fzp(std.zk* i, uint _Newcapacity)
+    internal static unsafe void _Buy_raw(std.zk* i, uint _Newcapacity)
     {
-        void*** p = fzq((std.zl*)i, _Newcapacity);
+        void*** p = allocate((std.zl*)i, _Newcapacity);
         *(int*)i = (int)p;
         *(int*)((nint)i + 4) = (int)p;
         *(int*)((nint)i + 8) = (int)((int)_Newcapacity * 4 + (nint)p);
     }
 
-    internal static unsafe void*** fzq(std.zl* i, uint _Count)
+    internal static unsafe void*** allocate(std.zl* i, uint _Count)
     {
         if (_Count > 1073741823u)
         {
-            dgg();
+            _Throw_bad_array_new_length();
         }
 
         uint p = _Count * 4u;
-        return (void***)((p >= 4096u) ? dhz(p) : ((p != 0) ? @new(p) : null));
+        return (void***)((p >= 4096u) ? _Allocate_manually_vector_aligned(p) : ((p != 0) ? @new(p) : null));
     }
 
     internal static unsafe void fzt(std.zr* i)
@@ -999,7 +1000,7 @@ internal partial class Module1
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static unsafe bool fzu(sbyte** __unnamed000, sbyte* _Val)
+    internal static unsafe bool _Within_limits(sbyte** __unnamed000, sbyte* _Val)
     {
         int i;
         sbyte p = *_Val;
@@ -1012,32 +1013,32 @@ internal partial class Module1
     {
     }
 
-    internal static unsafe void gbm(std.et* i, VersionRule* p)
+    internal static unsafe void push_back(std.et* i, VersionRule* p)
     {
         uint q = (uint)(*(int*)((nint)i + 4));
-        // The same append rule as fxy, applied to 48-byte VersionRule slots.
+        // The same append rule as the push_back above, applied to 48-byte VersionRule slots.
         if ((int)q != *(int*)((nint)i + 8))
         {
-            gbn(i, p);
+            _Emplace_back_with_unused_capacity(i, p);
         }
         else
         {
-            gbv(i, q, p);
+            _Emplace_reallocate(i, q, p);
         }
     }
 
-    internal static unsafe void gbn(std.et* i, VersionRule* p)
+    internal static unsafe void _Emplace_back_with_unused_capacity(std.et* i, VersionRule* p)
     {
-        gbx(*(int*)((nint)i + 4), p);
+        _Construct_in_place(*(int*)((nint)i + 4), p);
         *(int*)((nint)i + 4) = *(int*)((nint)i + 4) + 48;
     }
 
-    internal static unsafe void gbo(std.et* i)
+    internal static unsafe void Destruct(std.et* i)
     {
         dji(i);
     }
 
-    internal static unsafe std.et* gbp(std.et* i)
+    internal static unsafe std.et* Construct(std.et* i)
     {
         *(int*)i = 0;
         *(int*)((nint)i + 4) = 0;
@@ -1045,12 +1046,12 @@ internal partial class Module1
         return i;
     }
 
-    internal static unsafe void gbq(std.eu* i)
+    internal static unsafe void Destruct(std.eu* i)
     {
         djj(i);
     }
 
-    internal static unsafe std.eu* gbr(std.eu* i)
+    internal static unsafe std.eu* Construct(std.eu* i)
     {
         *(int*)i = 0;
         *(int*)((nint)i + 4) = 0;
@@ -1058,7 +1059,7 @@ internal partial class Module1
         return i;
     }
 
-    internal static unsafe uint gbz(std.et* i, uint _Newsize)
+    internal static unsafe uint _Calculate_growth(std.et* i, uint _Newsize)
     {
         uint p = (uint)((*(int*)((nint)i + 8) - *(int*)i) / 48);
         uint q = p >> 1;
