@@ -201,8 +201,7 @@ internal partial class Module1
         char* p = (char*)i;
         // A capacity below 8 means the wide text sits inline in the object rather than behind the
         // pointer at offset 0.
-        int q = ((8u <= (uint)(*(int*)((nint)i + 20))) ? 1 : 0);
-        if ((byte)q != 0)
+        if (8u <= (uint)(*(int*)((nint)i + 20)))
         {
             p = (char*)(*(int*)i);
         }
@@ -956,15 +955,12 @@ internal partial class Module1
 
     internal static unsafe void _Buy_raw(std.zj* i, uint _Newcapacity)
     {
-        void* p;
-        sbyte** q = (sbyte**)((nint)i + 4);
-        nint i3 = (nint)i + 8;
         // Capacity here is in bytes, so no element-size multiply or count limit applies before
         // allocating.
-        p = ((_Newcapacity >= 4096u) ? _Allocate_manually_vector_aligned(_Newcapacity) : ((_Newcapacity != 0) ? @new(_Newcapacity) : null));
+        void* p = ((_Newcapacity >= 4096u) ? _Allocate_manually_vector_aligned(_Newcapacity) : ((_Newcapacity != 0) ? @new(_Newcapacity) : null));
         *(int*)i = (int)p;
-        *(int*)q = (int)p;
-        *(int*)i3 = (int)((nint)p + (int)_Newcapacity);
+        *(int*)((nint)i + 4) = (int)p;
+        *(int*)((nint)i + 8) = (int)((nint)p + (int)_Newcapacity);
     }
 
     internal static unsafe void Destruct(std.zq* i)
@@ -1002,11 +998,9 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool _Within_limits(sbyte** __unnamed000, sbyte* _Val)
     {
-        int i;
         sbyte p = *_Val;
         // Every sbyte lies in -128..127, so this returns true for whatever _Val points at.
-        i = ((p >= -128 && p <= 127) ? 1 : 0);
-        return (byte)i != 0;
+        return p >= -128 && p <= 127;
     }
 
     internal static unsafe void delete(void* A_0, void* A_1, c.__clr_placement_new_t A_2)
@@ -1118,8 +1112,7 @@ internal partial class Module1
     {
         // A GUID is laid out as a 32-bit value, two 16-bit values, and then eight single bytes at
         // offsets 8 to 15.
-        System.Guid result = new System.Guid((uint)(*(int*)guid), *(ushort*)((nint)guid + 4), *(ushort*)((nint)guid + 6), *(byte*)((nint)guid + 8), *(byte*)((nint)guid + 9), *(byte*)((nint)guid + 10), *(byte*)((nint)guid + 11), *(byte*)((nint)guid + 12), *(byte*)((nint)guid + 13), *(byte*)((nint)guid + 14), *(byte*)((nint)guid + 15));
-        return result;
+        return new System.Guid((uint)(*(int*)guid), *(ushort*)((nint)guid + 4), *(ushort*)((nint)guid + 6), *(byte*)((nint)guid + 8), *(byte*)((nint)guid + 9), *(byte*)((nint)guid + 10), *(byte*)((nint)guid + 11), *(byte*)((nint)guid + 12), *(byte*)((nint)guid + 13), *(byte*)((nint)guid + 14), *(byte*)((nint)guid + 15));
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -1148,17 +1141,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static bool NeedsInitialization()
     {
-        int num;
-        if ((HasPerProcess() && !InitializedPerProcess) || (HasNative() && !InitializedNative && (int)__scrt_current_native_startup_state == 0))
-        {
-            num = 1;
-        }
-        else
-        {
-            num = 0;
-        }
-
-        return (byte)num != 0;
+        return (HasPerProcess() && !InitializedPerProcess) || (HasNative() && !InitializedNative && __scrt_current_native_startup_state == 0);
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
