@@ -741,7 +741,7 @@ internal partial class Module1
     {
         // Flag 0 is COINIT_MULTITHREADED. Every successful call needs a matching CoUninitialize,
         // which UninitializeCOM issues.
-        return CoInitializeEx((void*)null, 0u);
+        return CoInitializeEx(null, 0u);
     }
 
     internal static unsafe void InitializeCOMSecurity(COMHelper* i)
@@ -1167,22 +1167,22 @@ internal partial class Module1
 
     internal static void gcv()
     {
-        dev = (CrtImplementationDetails.Progress)0;
+        dev = 0;
     }
 
     internal static void gcw()
     {
-        des = (CrtImplementationDetails.Progress)0;
+        des = 0;
     }
 
     internal static void gcx()
     {
-        dej = (CrtImplementationDetails.Progress)0;
+        dej = 0;
     }
 
     internal static void gcy()
     {
-        dem = (CrtImplementationDetails.Progress)0;
+        dem = 0;
     }
 
     [System.Security.SecuritySafeCritical]
@@ -1217,7 +1217,7 @@ internal partial class Module1
         if (InitializedNativeFromCCTOR)
         {
             _cexit();
-            __scrt_current_native_startup_state = (__scrt_native_startup_state)0;
+            __scrt_current_native_startup_state = 0;
             InitializedNativeFromCCTOR = false;
         }
 
