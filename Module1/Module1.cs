@@ -1228,7 +1228,7 @@ internal partial class Module1
     [System.Runtime.ConstrainedExecution.PrePrepareMethod]
     [System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
     [System.Security.SecurityCritical]
-    internal static void DomainUnload(object A_0, System.EventArgs A_1)
+    internal static void DomainUnload(object source, System.EventArgs arguments)
     {
         // The exchange on Uninitialized lets only the first event run this body. Cleanup also
         // requires Initialized to be nonzero.
@@ -1237,9 +1237,9 @@ internal partial class Module1
             // The count is taken before the callbacks run. Only the call that brings AllDomainsCount
             // to zero goes on to UninitializeDefaultDomain, and it does so after
             // UninitializeAppDomain.
-            bool flag = System.Threading.Interlocked.Decrement(ref AllDomainsCount) == 0;
+            bool lastDomain = System.Threading.Interlocked.Decrement(ref AllDomainsCount) == 0;
             UninitializeAppDomain();
-            if (flag)
+            if (lastDomain)
             {
                 UninitializeDefaultDomain();
             }
